@@ -1,0 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GALLAVAN.ic_page
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pageDiary : ContentPage
+    {
+    }
+}
