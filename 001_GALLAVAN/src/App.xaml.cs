@@ -11,7 +11,7 @@ using CoreWSM.interfaces;
 
 namespace GALLAVAN
 {
-    [XamlCompile(XamlCompilationOptions.Skip)]
+    [XamlCompilation(XamlCompilationOptions.Skip)]
     public partial class App : Application {
 
 		public App(){

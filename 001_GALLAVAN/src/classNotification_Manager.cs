@@ -12,6 +12,7 @@ using Forms9Patch;
 using GALLAVAN.fenrotia;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classNotification_Manager))]
 namespace GALLAVAN
 {
     namespace ic_service

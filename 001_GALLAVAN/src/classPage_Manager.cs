@@ -13,7 +13,9 @@ using Xamarin.Essentials;
 using Plugin.LocalNotification;
 using GALLAVAN.fenrotia;
 using Xamarin.Forms.Xaml;
+using CoreWSM;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classPage_Manager))]
 namespace GALLAVAN
 {
     namespace ic_service

@@ -11,6 +11,7 @@ using Forms9Patch;
 using GALLAVAN.ic_db;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classUser_Manager))]
 namespace GALLAVAN
 {
     namespace ic_service

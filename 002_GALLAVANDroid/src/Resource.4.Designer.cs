@@ -14,7 +14,6 @@ namespace GALLAVAN.Droid {
     /// 
     ///  https://github.com/xamarin/Xamarin.Android.ResourceDesigner/
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
     public partial class Resource {
         
         public partial class Dimension {
@@ -880,6 +879,9 @@ namespace GALLAVAN.Droid {
             public const int tooltip_frame_dark = 2131165642;
             
             public const int tooltip_frame_light = 2131165643;
+            
+            // aapt resource value: 0x7f0701cc
+            public const int clock = 2131165644;
             
             static Drawable() {
                 Android.Runtime.ResourceIdManager.UpdateIdValues();

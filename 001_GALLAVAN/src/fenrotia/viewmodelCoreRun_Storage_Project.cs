@@ -3,7 +3,6 @@ using System.Globalization;
 using CoreWSM.viewmodel;
 using CoreWSM.helper;
 using CoreWSM.config;
-using CoreWSM.route;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using CoreWSM;

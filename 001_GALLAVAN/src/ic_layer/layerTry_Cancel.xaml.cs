@@ -3,13 +3,11 @@ using GALLAVAN.ic_viewmodel;
 using GALLAVAN.ic_pagemodel;
 using CoreWSM;
 using CoreWSM.helper;
-using CoreWSM.model;
 using CoreWSM.debug;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using CoreWSM.resource;
 using Plugin.LocalNotification;
 using System.Runtime.CompilerServices;
 

@@ -1,4 +1,4 @@
-using CoreWSM.CoreViewmodel;
+using CoreWSM;
 using CoreWSM.debug;
 using CoreWSM.helper;
 using GALLAVAN.ic_pagemodel;
@@ -32,10 +32,10 @@ namespace GALLAVAN.ic_layer {
             // Ignore taps on rows whose context is not an attempt row.
             if (t == null) { return; }
             Pagemodel_Holder.Pagemodel_Global_Instance.Try_Now = t;
-            CoreViewmodel_Holder.CoreLayerNavigation_Instance.Close(this);
+            CoreViewmodel.CoreLayerNavigation_Instance.Close(this);
         }
         private void OnTapped(object sender, EventArgs e) {
-            CoreViewmodel_Holder.CoreLayerNavigation_Instance.Close(this);
+            CoreViewmodel.CoreLayerNavigation_Instance.Close(this);
         }
     }
 }

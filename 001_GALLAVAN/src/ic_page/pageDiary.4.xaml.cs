@@ -6,13 +6,12 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Xaml.Internals;
 
 namespace GALLAVAN.ic_page {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class pageDiary : ContentPage {
-        public pageDiary () {
-            InitializeComponent ();
-        }
+        object LoadDiaryEntryTemplate () => new n { root = this, parentValues = new object[] { this } }.LoadDataTemplate ();
 
         private sealed partial class n {
+            internal pageDiary root;
+            internal object[] parentValues;
             internal object LoadDataTemplate () {
                 var cell = new StackLayout { Padding = new Thickness (0), Margin = new Thickness (0) };
 

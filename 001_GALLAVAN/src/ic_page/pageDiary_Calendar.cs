@@ -10,8 +10,9 @@ namespace GALLAVAN.ic_page
 {
     public partial class pageDiary_Calendar : Xamarin.Forms.ContentPage
     {
-        private sealed partial class q
+        private sealed partial class DiaryItemTemplate
         {
+            internal pageDiary_Calendar root;
             internal object LoadDataTemplate()
             {
                 Xamarin.Forms.StackLayout cell = new Xamarin.Forms.StackLayout();

@@ -1,13 +1,10 @@
-using CoreWSM.base_class;
 using CoreWSM.render;
 using Forms9Patch;
-using GALLAVAN.QS_class;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GALLAVAN.ic_page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pageDiary_Entry : ContentPage
     {
         /// <summary>
@@ -145,11 +142,11 @@ namespace GALLAVAN.ic_page
             formLayout.Children.Add(CreateSeparator());
 
             // Feelings, activities and companions
-            formLayout.Children.Add(CreateChoiceSection("How_Do_You_Feel", "Diary_Possible_Feeling", new DataTemplate(CreateFeelingItem)));
+            formLayout.Children.Add(CreateChoiceSection("How_Do_You_Feel", "Diary_Possible_Feeling", CreateFeelingTemplate()));
             formLayout.Children.Add(CreateSeparator());
-            formLayout.Children.Add(CreateChoiceSection("What_Do_You_Do", "Diary_Possible_Doing", new DataTemplate(CreateDoingItem)));
+            formLayout.Children.Add(CreateChoiceSection("What_Do_You_Do", "Diary_Possible_Doing", CreateDoingTemplate()));
             formLayout.Children.Add(CreateSeparator());
-            formLayout.Children.Add(CreateChoiceSection("With_Whom_Are_You", "Diary_Possible_Whom", new DataTemplate(CreateWhomItem)));
+            formLayout.Children.Add(CreateChoiceSection("With_Whom_Are_You", "Diary_Possible_Whom", CreateDiaryWhomTemplate()));
 
             // Add buttons
             var addLayout = new Xamarin.Forms.StackLayout();

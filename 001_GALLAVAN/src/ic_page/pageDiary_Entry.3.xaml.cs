@@ -1,17 +1,11 @@
 using CoreWSM.helper;
 using CoreWSM.render;
 using Forms9Patch;
-using GALLAVAN.algorithm;
-using GALLAVAN.sqlite;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GALLAVAN.ic_page {
 	public partial class pageDiary_Entry:ContentPage {
-		public pageDiary_Entry() {
-			InitializeComponent();
-		}
-
 		private DataTemplate CreateFeelingTemplate() {
 			return new DataTemplate(() => CreateDiaryItem("BindingContext.Diary_Feeling_Command"));
 		}

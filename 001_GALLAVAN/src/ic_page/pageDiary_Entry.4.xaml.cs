@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GALLAVAN.ic_page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pageDiary_Entry : ContentPage
     {
-		public pageDiary_Entry ()
-		{
-			InitializeComponent ();
-		}
 
         private DataTemplate CreateDiaryWhomTemplate()
         {

@@ -1,8 +1,6 @@
 using CoreWSM.helper;
 using CoreWSM.render;
-using GALLAVAN.ic_database.entity;
 using GALLAVAN.ic_helper;
-using GALLAVAN.ic_manager;
 using System.Collections.Generic;
 using I18N = CoreWSM.helper.Translator;
 using Xamarin.Essentials;
@@ -12,7 +10,6 @@ using Xamarin.Forms.Xaml.Internals;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Internals;
-using BRAVEBEX.helper.i18n;
 using Button = Xamarin.Forms.Button;
 using DatePicker = Xamarin.Forms.DatePicker;
 using Entry = Xamarin.Forms.Entry;
@@ -21,7 +18,6 @@ using ScrollView = Xamarin.Forms.ScrollView;
 
 namespace GALLAVAN.ic_page
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pagePerson : ContentPage
     {
         /// <summary>
@@ -209,8 +205,8 @@ namespace GALLAVAN.ic_page
             ((IDataTemplate)personTemplate).LoadTemplate = personTemplateLoader.LoadDataTemplate;
             BindableLayout.SetItemTemplate(personListLayout, personTemplate);
 
-            nameScope.RegisterName("Content_Scroll", contentScroll);
-            nameScope.RegisterName("Person_Picture_Label", pictureLabel);
+            ((INameScope)nameScope).RegisterName("Content_Scroll", contentScroll);
+            ((INameScope)nameScope).RegisterName("Person_Picture_Label", pictureLabel);
             Content_Scroll = contentScroll;
             Person_Picture_Label = pictureLabel;
 

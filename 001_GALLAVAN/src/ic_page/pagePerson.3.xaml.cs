@@ -3,10 +3,11 @@ using Xamarin.Forms.Xaml;
 
 namespace GALLAVAN.ic_page {
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("ic_page\\pagePerson.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class pagePerson : global::Xamarin.Forms.ContentPage {
 
         private sealed partial class y {
+            internal pagePerson root;
+            internal object[] parentValues;
             /// <summary>
             /// Builds one row for a person: picture and name on top, then a two-row grid of
             /// birthday and zodiac badges, then a separator. Every data binding is relative to the

@@ -10,6 +10,8 @@ namespace GALLAVAN.ic_page
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class pagePerson : ContentPage
     {
+        private ScrollView Content_Scroll;
+        private Label Person_Picture_Label;
         public pagePerson()
         {
             // Failures here are reported rather than thrown, so the page may open half built.

@@ -1,11 +1,8 @@
-using CoreWSM.setting.vmodel;
-using CoreWSM.vmodel;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.Collections.Generic;
-using CoreWSM.appsys;
 
 namespace GALLAVAN.ic_page
 {
@@ -28,6 +25,9 @@ namespace GALLAVAN.ic_page
 
                 CoreWSM.debug.CoreLog.debug("pageSettingsNotification initial", false);
                 InitializeComponent();
+                // The picker offers the translated label of each interval key.
+                Notification_Interval_List = CoreWSM.config.CoreConfig.Notification_Interval_List.ConvertAll(Interval => CoreWSM.helper.Translator.Instance["Notification_Interval_" + Interval]);
+                Interval_Picker.ItemsSource = Notification_Interval_List;
 
                 // Set after InitializeComponent so XAML bindings resolve against the stored
                 // project settings.

@@ -1,6 +1,5 @@
 using CoreWSM.debug;
 using Forms9Patch;
-using GALLAVAN.ic_dbmodel;
 using GALLAVAN.ic_pagemodel;
 using System;
 using Xamarin.Essentials;

@@ -6,7 +6,6 @@ using CoreWSM.helper;
 using CoreWSM;
 
 using GALLAVAN;
-using GALLAVAN.Views;
 
 using Forms9Patch;
 using Xamarin.Essentials;

@@ -15,7 +15,6 @@ using CoreWSM;
 
 using GALLAVAN.ic_viewmodel;
 using GALLAVAN.ic_db;
-using GALLAVAN.ic_location;
 using GALLAVAN.ic_class;
 using GALLAVAN.ic_layer;
 

@@ -6,6 +6,7 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classDB_Manager))]
 namespace GALLAVAN.ic_service
 {
     /// <summary>

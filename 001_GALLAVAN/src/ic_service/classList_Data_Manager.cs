@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classList_Data_Manager))]
 namespace GALLAVAN.ic_service
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using GALLAVAN.fenrotia;
 using GALLAVAN.ic_db;
-using GALLAVAN.ic_view.ip_settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

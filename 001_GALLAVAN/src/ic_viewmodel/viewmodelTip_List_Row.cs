@@ -1,7 +1,5 @@
-using CoreWSM.global;
 using System.Runtime.CompilerServices;
 using CoreWSM;
-using static CoreWSM.global.Config;
 using static CoreWSM.helper.Translator;
 
 namespace GALLAVAN.ic_viewmodel
