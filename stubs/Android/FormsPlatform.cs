@@ -22,9 +22,10 @@ namespace Xamarin.Forms
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ExportRendererAttribute : Attribute
     {
-        public ExportRendererAttribute(Type handler, Type target) { Handler = handler; Target = target; }
-        public Type Handler { get; }
-        public Type Target { get; }
+        /// <summary>handler: the element type; target: its renderer.</summary>
+        public ExportRendererAttribute(Type handler, Type target) { HandlerType = handler; TargetType = target; }
+        public Type HandlerType { get; }
+        public Type TargetType { get; }
     }
 
     public static class Forms
@@ -175,7 +176,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 foreach (ExportRendererAttribute export in assembly.GetCustomAttributes<ExportRendererAttribute>())
-                    Renderers[export.Target] = export.Handler;
+                    Renderers[export.HandlerType] = export.TargetType;
             if (Subscribed) return;
             Subscribed = true;
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Platform), Page.AlertSignalName, (page, args) => Alerts.Add(args));
