@@ -206,12 +206,35 @@ namespace Xamarin.Forms.Platform.Android
         {
             Page main = Application.Current?.MainPage;
             if (main == null) return;
-            foreach (Page page in All_Pages(main)) if (!(bool)Is_Platform_Enabled.GetValue(page)) { Is_Platform_Enabled.SetValue(page, true); page.Layout(new Rectangle(0, 0, 360, 640)); }
+            foreach (Page page in All_Pages(main))
+            {
+                if (!(bool)Is_Platform_Enabled.GetValue(page)) { Is_Platform_Enabled.SetValue(page, true); page.Layout(new Rectangle(0, 0, 360, 640)); }
+                Answer_Scrolls(page);
+            }
             Page current = Current_Page();
             if (current == Shown_Page) return;
             Shown_Page?.SendDisappearing();
             Shown_Page = current;
             current?.SendAppearing();
+        }
+
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ScrollView, object> Scroll_Views = new System.Runtime.CompilerServices.ConditionalWeakTable<ScrollView, object>();
+
+        /// <summary>A scroll request moves the view at once and reports it finished, as the native view would.</summary>
+        static void Answer_Scrolls(Element element)
+        {
+            if (element is ScrollView scroll && !Scroll_Views.TryGetValue(scroll, out _))
+            {
+                Scroll_Views.Add(scroll, null);
+                IScrollViewController controller = scroll;
+                controller.ScrollToRequested += (s, e) =>
+                {
+                    Point target = e.Mode == ScrollToMode.Element ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+                    controller.SetScrolledPosition(target.X, target.Y);
+                    controller.SendScrollFinished();
+                };
+            }
+            foreach (Element child in ((IElementController)element).LogicalChildren) Answer_Scrolls(child);
         }
 
         static IEnumerable<Page> All_Pages(Page page)

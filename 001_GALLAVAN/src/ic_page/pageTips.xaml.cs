@@ -36,8 +36,8 @@ namespace GALLAVAN.ic_page
             try
             {
                 // The handler is wired only to the template's Frame, so the cast holds; a card
-                // whose context is not this row type is ignored.
-                var viewmodel = ((Frame)sender).BindingContext as viewmodelPerson_List_Row;
+                // whose context is not a tip row is ignored.
+                var viewmodel = ((Frame)sender).BindingContext as viewmodelTip_List_Row;
                 if (viewmodel == null) return;
 
                 // Tapping any card jumps the page back to the top with no animation.
