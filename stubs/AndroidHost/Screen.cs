@@ -71,7 +71,7 @@ namespace AndroidHost
 
         object Element_At(int n)
         {
-            if (Numbered.Count == 0) Show();
+            Show(); // the numbers of the screen as it is now
             if (n < 1 || n > Numbered.Count) throw new ArgumentException("no such element " + n + " (see show)");
             return Numbered[n - 1];
         }
