@@ -44,6 +44,27 @@ namespace GALLAVAN.Tests
         }
 
         [Fact]
+        public void The_Attempt_Layer_Switches_The_Current_Attempt()
+        {
+            using var device = new Device();
+            Data.First_Start(device);
+            device.Send("menu");
+            device.Tap("(tap) Try");
+            device.Tap("(button) Add new try");
+            device.Type("(entry) 0", "12");
+            device.Tap("(button) Save");
+            device.Send("back");
+            Assert.DoesNotContain("Try has canceled", device.Show());
+            device.Tap("fas-exchange-alt");
+            string layer = device.Show();
+            Assert.Contains("-- layer", layer);
+            device.Send("tap " + (device.Find("/ Canceled") - 1));
+            string main = device.Show();
+            Assert.DoesNotContain("-- layer", main);
+            Assert.Contains("Try has canceled", main);
+        }
+
+        [Fact]
         public void Remove_Ads_Answers_Unpaid_And_The_Banner_Stays()
         {
             using var device = new Device();
