@@ -191,6 +191,7 @@ namespace AndroidHost
                     foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) Send_Tapped.Invoke(tap, new object[] { view });
                     return "tapped";
                 case Picker picker: return "a picker: pick " + (Numbered.IndexOf(picker) + 1) + " VALUE (" + string.Join(" | ", Picker_Items(picker)) + ")";
+                case Element inner when inner.Parent != null && !(inner.Parent is Page): return Tap(inner.Parent); // the touch reaches the view around it
                 default: return "not tappable";
             }
         }

@@ -143,7 +143,12 @@ namespace CoreWSM
 
         public static string Full_Path(string Name) => Path.IsPathRooted(Name) ? Name : Path.Combine(Folder, Name);
 
-        public static Task Delete(string Name) => Task.Run(() => { if (!string.IsNullOrEmpty(Name) && File.Exists(Full_Path(Name))) File.Delete(Full_Path(Name)); });
+        /// <summary>Deletes at once (callers rely on the order of a delete and a later save of the same name).</summary>
+        public static Task Delete(string Name)
+        {
+            if (!string.IsNullOrEmpty(Name) && File.Exists(Full_Path(Name))) File.Delete(Full_Path(Name));
+            return Task.CompletedTask;
+        }
 
         public static async Task<string> SavePicked(FileResult Picked, string Name)
         {
@@ -194,11 +199,20 @@ namespace CoreWSM.base_model
         public int AspectRatioY { get; set; }
     }
 
-    /// <summary>The cropper is an interactive tool of the device; this stand-in hands back the picture as chosen.</summary>
+    /// <summary>
+    /// The cropper is an interactive tool of the device; this stand-in hands back the picture as
+    /// chosen, written to a file of its own as a cropper writes its result.
+    /// </summary>
     public class PictureService
     {
         public static PictureService Current { get; } = new PictureService();
-        public Task<string> Crop(CropSettings Settings, string Image_Path) => Task.FromResult(Image_Path);
+
+        public Task<string> Crop(CropSettings Settings, string Image_Path)
+        {
+            string cropped = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cropped_" + CoreMaster.SyncHash() + System.IO.Path.GetExtension(Image_Path));
+            System.IO.File.Copy(Image_Path, cropped);
+            return Task.FromResult(cropped);
+        }
     }
 }
 
