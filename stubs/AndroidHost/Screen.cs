@@ -139,7 +139,11 @@ namespace AndroidHost
                 case ProgressBar bar: Line(text, depth, bar, "(progress) " + bar.Progress.ToString("0.00", CultureInfo.InvariantCulture)); return;
                 case Image image: if (image.Source is FileImageSource file) Line(text, depth, image, "(picture) " + file.File); return;
             }
-            if (element is View view && Tappable(view)) { Line(text, depth, view, "(tap)"); depth++; }
+            if (element is View view && Tappable(view))
+            {
+                Line(text, depth, view, "(tap)" + (view.BackgroundColor == Color.Default ? "" : " " + view.BackgroundColor.ToHex()));
+                depth++;
+            }
             foreach (Element child in ((IElementController)element).LogicalChildren.ToList()) Walk(child, text, depth);
         }
 

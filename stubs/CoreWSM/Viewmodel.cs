@@ -15,14 +15,18 @@ namespace CoreWSM.viewmodel
         public string Value { get; set; }
     }
 
-    /// <summary>A chip: Color1 (background) and Color2 (text) follow the selection.</summary>
+    /// <summary>
+    /// A chip: Value is set as a translation key and read as its text; Color1 (background) and
+    /// Color2 (text) follow the selection.
+    /// </summary>
     public class viewmodelKV_Color : INotifyPropertyChanged
     {
         bool is_Selected;
+        string value;
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string Key { get; set; }
-        public string Value { get; set; }
+        public string Value { get => Translator.Instance[value]; set => this.value = value; }
         public Color Color1_Unselected { get; set; }
         public Color Color2_Unselected { get; set; }
         public Color Color1_Selected { get; set; }

@@ -144,7 +144,7 @@ namespace GALLAVAN.fenrotia
                 CoreUserConfig.Table_List_Sync_Possible = new List<string>
                 {
                     //Database Tables whichs script can be invoked remote and is allowed to proceed
-                    "person_list", "smoking_diary", "try_list"
+                    "person_list", "diary_list", "try_list"
                 };
                                
                 // Admob / Google Ads publisher Id          

@@ -38,7 +38,7 @@ namespace GALLAVAN.ic_page
             // Header with icon and title
             var headerLayout = new Xamarin.Forms.StackLayout { Orientation = StackOrientation.Horizontal };
             var headerTap = new TapGestureRecognizer();
-            headerTap.SetBinding(TapGestureRecognizer.CommandProperty, "Diary_Entry_Show_Command");
+            headerTap.SetBinding(TapGestureRecognizer.CommandProperty, "Diary_Entry_Add_Show_Command");
             headerLayout.GestureRecognizers.Add(headerTap);
             var headerIcon = new CoreWSM.helper.IconLabel
             {

@@ -286,8 +286,8 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
+                // The confirmation callback clears the loaded row itself once the user answers.
                 Diary_Entry_Delete();
-                Diary_List_Row_Data = null;
             });
         }
 

@@ -46,6 +46,9 @@ namespace GALLAVAN.ic_service
                                     break;
                                 case "try_list":
                                     Pagemodel_Holder.Pagemodel_Global_Instance.Refresh_Try_List();
+                                    break;
+                                case "diary_stat_list":
+                                    _ = Pagemodel_Holder.Pagemodel_Global_Instance.Refresh_Diary_Stat_List();
                                     // Unknown table names are ignored; duplicate names refresh
                                     // more than once.
                                     break;
