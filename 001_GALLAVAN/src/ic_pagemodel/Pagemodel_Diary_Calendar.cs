@@ -339,7 +339,8 @@ namespace GALLAVAN.ic_pagemodel
 
         /// <summary>
         /// Initialised to the first day of the current month at midnight, which is the form
-        /// Refresh_Diary_List expects. Setting this property does not trigger a refresh by itself.
+        /// Refresh_Diary_List expects. Setting this property (the calendar's month buttons do)
+        /// refreshes that month's entries and markers.
         /// </summary>
         DateTime diary_Calendar_Date = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
 
@@ -349,6 +350,7 @@ namespace GALLAVAN.ic_pagemodel
             set
             {
                 SetPropertyField("Diary_Calendar_Date", ref diary_Calendar_Date, value);
+                Refresh_Diary_List();
             }
         }
 
