@@ -83,7 +83,7 @@ namespace GALLAVAN
                     // The stored hour gets ":00" appended before parsing, so "09:30" becomes
                     // 09:30:00. A value that TimeSpan.Parse rejects throws and ends up in the
                     // catch below.
-                    TimeSpan Add_Random_Difference_TimeSpan = TimeSpan.Parse(CoreRun.Get<string>("Notification_Hour_Motivation") + ":00");
+                    TimeSpan Add_Random_Difference_TimeSpan = TimeSpan.Parse(CoreRun.Get<string>("Notification_Hour_" + Notification_Type_In) + ":00");
                     // This is the time of day as a number of seconds. For example, 09:30:00 gives
                     // 9*3600 + 30*60 = 34200.
                     Add_Random_Difference_Seconds = Math.Round(Add_Random_Difference_TimeSpan.TotalSeconds, 0);

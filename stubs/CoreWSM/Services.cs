@@ -78,14 +78,14 @@ namespace CoreWSM
 
     public static class CoreNotification
     {
-        static int Next_Id = 1;
+        static readonly object Lock = new object();
 
-        /// <summary>Schedules one local notification; its group is the notification type.</summary>
+        /// <summary>Schedules one local notification (the next free id); its group is the notification type.</summary>
         public static void Send(NotificationWSM Notification)
         {
-            LocalNotificationCenter.Current.Show(new NotificationRequest
+            lock (Lock) LocalNotificationCenter.Current.Show(new NotificationRequest
             {
-                NotificationId = System.Threading.Interlocked.Increment(ref Next_Id),
+                NotificationId = LocalNotificationCenter.Current.GetPendingNotificationList().Select(r => r.NotificationId).DefaultIfEmpty(0).Max() + 1,
                 Title = Notification.Title,
                 Description = Notification.Message,
                 Group = Notification.Notification_Type,
@@ -237,7 +237,14 @@ namespace CoreWSM.manager
         /// Cancels the scheduled reminders of a type and has the app schedule them again from
         /// today for four weeks at the type's interval; records the time.
         /// </summary>
+        static readonly object Lock = new object();
+
         public static void Resync_Type_Notification(string Notification_Type)
+        {
+            lock (Lock) Resync(Notification_Type);
+        }
+
+        static void Resync(string Notification_Type)
         {
             var center = LocalNotificationCenter.Current;
             center.Cancel(center.GetPendingNotificationList().Where(r => r.Group == Notification_Type).Select(r => r.NotificationId).ToArray());

@@ -1,9 +1,12 @@
-// Stand-in for the plug-in Plugin.LocalNotification (not served): keeps the scheduled notification requests and
-// raises NotificationActionTapped for a tapped one. The Android part (MainActivity, NotifyNotificationTapped) is in stubs/Android.
+// Stand-in for the plug-in Plugin.LocalNotification (not served): keeps the scheduled notification requests (in
+// notifications.json of the app's data folder, as the system keeps them across starts) and raises
+// NotificationActionTapped for a tapped one. The Android part (MainActivity, NotifyNotificationTapped) is in stubs/Android.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 
 namespace Plugin.LocalNotification
 {
@@ -28,7 +31,10 @@ namespace Plugin.LocalNotification
     {
         public static LocalNotificationCenter Current { get; } = new LocalNotificationCenter();
 
-        readonly List<NotificationRequest> Pending = new List<NotificationRequest>();
+        static string File_Path => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "notifications.json");
+        readonly List<NotificationRequest> Pending = File.Exists(File_Path) ? JsonConvert.DeserializeObject<List<NotificationRequest>>(File.ReadAllText(File_Path)) : new List<NotificationRequest>();
+
+        void Save() => File.WriteAllText(File_Path, JsonConvert.SerializeObject(Pending));
 
         public event NotificationActionTappedEventHandler NotificationActionTapped;
 
@@ -38,13 +44,14 @@ namespace Plugin.LocalNotification
             {
                 Pending.RemoveAll(r => r.NotificationId == Request.NotificationId);
                 Pending.Add(Request);
+                Save();
             }
             return Task.FromResult(true);
         }
 
         public bool Cancel(params int[] Ids)
         {
-            lock (Pending) Pending.RemoveAll(r => Ids.Contains(r.NotificationId));
+            lock (Pending) { Pending.RemoveAll(r => Ids.Contains(r.NotificationId)); Save(); }
             return true;
         }
 

@@ -94,7 +94,11 @@ namespace GALLAVAN.fenrotia
                     //Push Notifications
                     { "Notification_Motivation", (bool)true },
                     { "Notification_Interval_Motivation", (string)"1D" },
-                    { "Notification_Hour_Motivation", (string)"10:00" }
+                    { "Notification_Hour_Motivation", (string)"10:00" },
+                    { "Notification_Motivation_Last_Sync_DateTime", (DateTime)DateTime.MinValue },
+                    { "Notification_Progress", (bool)false },
+                    { "Notification_Hour_Progress", (string)"10:00" },
+                    { "Notification_Progress_Last_Sync_DateTime", (DateTime)DateTime.MinValue }
                 };
                 // GetExecutingAssembly returns the assembly holding this class, and the resource
                 // base name must match the path of AppResources inside it. Lazy delays building
