@@ -1,6 +1,7 @@
 // Stand-ins for the Android-only members of the plug-ins (Xamarin.Essentials, Forms9Patch, AiForms.SettingsView,
 // Plugin.LocalNotification) and of the framework CoreWSM (push, ads start, back button, scanner results).
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -10,10 +11,27 @@ namespace Xamarin.Essentials
 {
     public static class Platform
     {
+        const int Request_Code = 1000;
         public static Activity CurrentActivity { get; private set; }
-        public static void Init(Activity activity, Bundle bundle) => CurrentActivity = activity;
-        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) =>
+        static System.Threading.Tasks.TaskCompletionSource<bool> Pending_Request;
+
+        /// <summary>Permission requests go to the system, which answers through the activity (the device grants them).</summary>
+        public static void Init(Activity activity, Bundle bundle)
+        {
+            CurrentActivity = activity;
+            CoreWSM.CorePermissionCheck.Platform_Request = permissions =>
+            {
+                Pending_Request = new System.Threading.Tasks.TaskCompletionSource<bool>();
+                Looper.MainLooper.Post(() => activity.OnRequestPermissionsResult(Request_Code, permissions, permissions.Select(p => Android.Content.PM.Permission.Granted).ToArray()));
+                return Pending_Request.Task;
+            };
+        }
+
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
+        {
             CoreLog.debug("Essentials permissions " + string.Join(",", permissions) + " " + string.Join(",", grantResults));
+            if (requestCode == Request_Code) Pending_Request?.TrySetResult(grantResults.All(g => g == Android.Content.PM.Permission.Granted));
+        }
     }
 }
 

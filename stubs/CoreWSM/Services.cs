@@ -107,13 +107,16 @@ namespace CoreWSM
 
     public enum CorePermission { Camera, Photos }
 
-    /// <summary>The device grants the permissions; the command then runs.</summary>
+    /// <summary>Asks the platform for the permissions; once granted the command runs.</summary>
     public static class CorePermissionCheck
     {
-        public static Task CheckAndRequest(List<CorePermission> Permissions, ICommand Command_Granted)
+        /// <summary>The platform's request (Android: through the activity); without one they count as granted.</summary>
+        public static Func<string[], Task<bool>> Platform_Request;
+
+        public static async Task CheckAndRequest(List<CorePermission> Permissions, ICommand Command_Granted)
         {
-            Command_Granted?.Execute(null);
-            return Task.CompletedTask;
+            string[] names = Permissions.Select(p => p == CorePermission.Camera ? "android.permission.CAMERA" : "android.permission.READ_EXTERNAL_STORAGE").ToArray();
+            if (Platform_Request == null || await Platform_Request(names)) Command_Granted?.Execute(null);
         }
 
         public static Task CheckAndRequest(CorePermission Permission, ICommand Command_Granted) => CheckAndRequest(new List<CorePermission> { Permission }, Command_Granted);
