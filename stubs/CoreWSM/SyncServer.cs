@@ -63,6 +63,15 @@ namespace CoreWSM
                             string hash = (string)row[table.Name + "_Hash_For_Server"];
                             if (string.IsNullOrEmpty(hash)) continue;
                             ids[hash] = row[table.Id];
+                            // The app resends every row; a copy the device has not changed, or one older than the
+                            // server's (the device has not seen the latest version), changes nothing.
+                            if (rows[hash] is JObject known)
+                            {
+                                var compare = (JObject)row.DeepClone();
+                                compare[table.Id] = known["row"][table.Id];
+                                if (table.Reference != null) compare[table.Reference] = known["row"][table.Reference];
+                                if ((int?)seen[hash] != (int)known["version"] || JToken.DeepEquals(compare, known["row"])) continue;
+                            }
                             string parent = table.Reference == null ? null : Hash_Of(Child(Child(device, "ids"), table.Parent), (int)row[table.Reference]);
                             int version = (int)store["version"] + 1;
                             store["version"] = version;
