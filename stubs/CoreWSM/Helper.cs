@@ -247,11 +247,11 @@ namespace CoreWSM.helper
         }
     }
 
-    /// <summary>Names the framework assembly (for its embedded images).</summary>
+    /// <summary>{ImageResource Source}: an image embedded in the framework assembly (images/, e.g. Default_User_Pic.jpg).</summary>
     public class ImageResourceExtension : IMarkupExtension
     {
         public string Source { get; set; }
-        public object ProvideValue(IServiceProvider serviceProvider) => Source == null ? null : ImageSource.FromResource(Source, typeof(ImageResourceExtension).Assembly);
+        public object ProvideValue(IServiceProvider serviceProvider) => ImageSource.FromResource(Source, typeof(ImageResourceExtension).Assembly);
     }
 
     /// <summary>
