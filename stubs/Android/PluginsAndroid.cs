@@ -149,7 +149,7 @@ namespace CoreWSM.push
         }
 
         public void Refresh_Token(string token) { Token = token; Token_Handlers?.Invoke(this, new PushNotificationTokenEventArgs(token)); }
-        public void Receive(System.Collections.Generic.IDictionary<string, object> data) => OnNotificationReceived?.Invoke(this, new PushNotificationDataEventArgs(data));
+
     }
 }
 

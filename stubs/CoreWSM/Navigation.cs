@@ -65,15 +65,17 @@ namespace CoreWSM
     /// <summary>The page stack of the main page's detail (or of the first-start page).</summary>
     public class CoreNavigation
     {
-        public static INavigation Current
+        /// <summary>The shell's detail page (or the main page itself when there is no shell).</summary>
+        public static Page Shown_Page
         {
             get
             {
                 Page main = Application.Current?.MainPage;
-                if (main is FlyoutPage flyout) main = flyout.Detail;
-                return main?.Navigation;
+                return main is FlyoutPage flyout ? flyout.Detail : main;
             }
         }
+
+        public static INavigation Current => Shown_Page?.Navigation;
 
         /// <summary>Goes back from the current page.</summary>
         public void Remove_Last()
@@ -143,20 +145,11 @@ namespace CoreWSM
 
     public static class CoreAlert
     {
-        static Page Shown_Page
-        {
-            get
-            {
-                Page main = Application.Current.MainPage;
-                return main is FlyoutPage flyout ? flyout.Detail : main;
-            }
-        }
-
         public static void Dialog(string Message) => Dialog(Translator.Instance["App_Name"], Message);
 
         public static void Dialog(string Title, string Message)
         {
-            MainThread.BeginInvokeOnMainThread(async () => await Shown_Page.DisplayAlert(Title, Message, Translator.Instance["Close"]));
+            MainThread.BeginInvokeOnMainThread(async () => await CoreNavigation.Shown_Page.DisplayAlert(Title, Message, Translator.Instance["Close"]));
         }
 
         /// <summary>Asks Message; the Yes button runs Command_Yes.</summary>
@@ -164,7 +157,7 @@ namespace CoreWSM
         {
             MainThread.BeginInvokeOnMainThread(async () =>
             {
-                if (await Shown_Page.DisplayAlert(Title, Message, Yes_Text, No_Text)) Command_Yes?.Execute(null);
+                if (await CoreNavigation.Shown_Page.DisplayAlert(Title, Message, Yes_Text, No_Text)) Command_Yes?.Execute(null);
             });
         }
     }
