@@ -27,6 +27,8 @@ namespace GALLAVAN.Tests
             Assert.Equal("70 ¤", Data.Scalar<string>(device, "select Try_Calculate_1_Week_Amount from try_list where Try_ID=2"));
             Assert.Equal("36,500 ¤", Data.Scalar<string>(device, "select Try_Calculate_Since_Start_Wasting_Money from try_list where Try_ID=2"));
             Assert.Contains("Try canceled", device.Show());
+            device.Tap("(button) Add new try");
+            Assert.Contains("(button) Save", device.Show());
         }
 
         [Fact]

@@ -796,6 +796,7 @@ namespace GALLAVAN.ic_pagemodel
                     CoreDB.Execute("update try_list set Try_Status=? where Try_Status=? and Person_ID=? and Try_ID!=?", "Canceled", "Active", this.Person_List_Selected.Person_ID, Table_Try_List_Temp.Try_ID);
                     DependencyService.Get<IList_Data_Manager>().Content_Updated(new List<string> { "try_list" });
 
+                    this.Try_Add_New_Button_Visible = true;
                     this.Try_Form_Is_Add_Visible = true;
                     this.Try_Form_Is_Edit_Visible = false;
                     this.Try_Form_Visible = false;
