@@ -277,9 +277,10 @@ namespace Xamarin.Forms.Platform.Android
             Platform.Update();
         }
 
-        /// <summary>As Xamarin.Forms on Android: the page decides; a navigation stack pops; at the root the activity finishes.</summary>
+        /// <summary>As Xamarin.Forms on Android: an open side menu closes; else the page decides; a navigation stack pops; at the root the activity finishes.</summary>
         public override void OnBackPressed()
         {
+            if (Forms_Application?.MainPage is FlyoutPage flyout && flyout.IsPresented) { flyout.IsPresented = false; return; }
             if (Forms_Application?.MainPage?.SendBackButtonPressed() ?? false) return;
             base.OnBackPressed();
         }

@@ -27,8 +27,17 @@ namespace GALLAVAN.Tests
             device.Send("menu");
             device.Tap("(tap) Diary");
             Assert.StartsWith("== Diary ==", device.Show());
+            device.Send("menu");
+            device.Send("back");
+            string diary = device.Show();
+            Assert.StartsWith("== Diary ==", diary);
+            Assert.DoesNotContain("-- menu", diary);
             device.Send("back");
             Assert.StartsWith("== Home ==", device.Show());
+
+            device.Send("menu");
+            Assert.Equal("back", device.Send("back"));
+            Assert.DoesNotContain("-- menu", device.Show());
 
             Assert.Equal("the app closed", device.Send("back"));
             Assert.Equal(0, device.Exit_Code());
