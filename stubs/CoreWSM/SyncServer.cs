@@ -1,5 +1,5 @@
 // Stand-in for the account sync server (CoreConfig.API_URL is not called): a small working replacement that keeps
-// each user's rows in a JSON file of a folder. Rows are known by their hash; each device keeps its own row ids,
+// each user's rows and synced settings in a JSON file of a folder. Rows are known by their hash; each device keeps its own row ids,
 // so the server maps hash -> the device's id (and translates the Person_ID / Try_ID references the same way).
 using System;
 using System.Collections.Generic;
@@ -41,8 +41,11 @@ namespace CoreWSM
         /// <summary>
         /// Stores the rows the device sent (a row whose status is "Delete" is deleted), then
         /// answers with every row and deletion the device has not seen, in its own ids.
+        /// The device's settings are stored; with From_Account, a value the account already holds is kept instead.
+        /// Account_Settings: the account's settings after that.
         /// </summary>
-        public static Dictionary<string, object> Sync(string Folder, int User_Id, string Device, Dictionary<string, string> Content)
+        public static Dictionary<string, object> Sync(string Folder, int User_Id, string Device, Dictionary<string, string> Content,
+            JObject Settings, bool From_Account, out JObject Account_Settings)
         {
             lock (Lock)
             {
@@ -50,6 +53,10 @@ namespace CoreWSM
                 JObject store = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject { ["version"] = 0 };
                 JObject device = Child(Child(store, "devices"), Device);
                 var answer = new Dictionary<string, object>();
+                Account_Settings = Child(store, "settings");
+                foreach (var setting in Settings.Properties())
+                    if (!From_Account || Account_Settings[setting.Name] == null) Account_Settings[setting.Name] = setting.Value.DeepClone();
+                Account_Settings = (JObject)Account_Settings.DeepClone();
 
                 foreach (var table in Tables)
                 {

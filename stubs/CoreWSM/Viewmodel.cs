@@ -85,8 +85,14 @@ namespace CoreWSM.viewmodel
 
         protected void Set_Value<T>(string Key, T Value)
         {
-            CoreRun.Save(Key, Value);
+            Save_Setting(Key, Value);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("App_Cache_Data_" + Key));
+        }
+
+        /// <summary>Saves a setting as this page does: a reminder key reschedules its type.</summary>
+        internal static void Save_Setting<T>(string Key, T Value)
+        {
+            CoreRun.Save(Key, Value);
             string type = CorePushConfig.Notification_Type_Possible_List.FirstOrDefault(t => Key.StartsWith("Notification_") && Key.EndsWith("_" + t));
             if (type != null) System.Threading.Tasks.Task.Run(() => manager.CoreNotification_Manager.Resync_Type_Notification(type));
         }

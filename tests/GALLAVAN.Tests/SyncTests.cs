@@ -8,7 +8,7 @@ namespace GALLAVAN.Tests
         static void Login(Device device, string name)
         {
             device.Send("menu");
-            device.Tap("(tap) Login");
+            device.Tap("Login");
             device.Type("<User name>", name);
             device.Type("<Password>", "x");
             device.Tap("(button) Login");
@@ -43,6 +43,28 @@ namespace GALLAVAN.Tests
             Assert.Equal("Delete", Data.Scalar<string>(first, "select Try_Status_For_Server from try_list where Try_ID=1"));
             using var again = new Device(second.Data, server);
             Assert.Equal(0, Data.Scalar<int>(again, "select count(*) from try_list where Person_ID=?", ann));
+        }
+
+        [Fact]
+        public void A_Login_On_The_Setup_Form_Opens_Home_Only_When_The_Account_Has_Finished_Its_Setup()
+        {
+            string server = Device.Temp_Folder();
+            using var first = new Device(server: server);
+            Data.First_Start(first, "Ann", "6");
+            Login(first, "ann");
+
+            using var second = new Device(server: server);
+            Login(second, "ann");
+            string home = second.Show();
+            Assert.StartsWith("== Home ==", home);
+            Assert.Contains("Try to choose: Ann", home);
+            Assert.Equal(1, Data.Scalar<int>(second, "select count(*) from person_list"));
+
+            using var third = new Device(server: server);
+            Login(third, "carl");
+            Assert.StartsWith("== GALLAVAN ==", third.Show());
+            Data.First_Start(third, "Carl", "5");
+            Assert.StartsWith("== Home ==", third.Show());
         }
 
         [Fact]
