@@ -56,7 +56,6 @@ namespace CoreWSM
                 Account_Settings = Child(store, "settings");
                 foreach (var setting in Settings.Properties())
                     if (!From_Account || Account_Settings[setting.Name] == null) Account_Settings[setting.Name] = setting.Value.DeepClone();
-                Account_Settings = (JObject)Account_Settings.DeepClone();
 
                 foreach (var table in Tables)
                 {
