@@ -69,6 +69,23 @@ namespace GALLAVAN.Tests
 
         public string Show() => Send("show");
 
+        /// <summary>
+        /// For an effect that arrives through a timer or another thread: repeats `wait 1` and `show`
+        /// until the screen holds the text (or, with present false, no longer holds it), for up to 30 s.
+        /// Returns the last screen, for the test's own assertions.
+        /// </summary>
+        public string Show_Until(string text, bool present = true)
+        {
+            var watch = Stopwatch.StartNew();
+            string screen = Show();
+            while (screen.Contains(text) != present && watch.Elapsed < TimeSpan.FromSeconds(30))
+            {
+                Send("wait 1");
+                screen = Show();
+            }
+            return screen;
+        }
+
         /// <summary>The number of the first element on screen whose line contains the text.</summary>
         public int Find(string text, int skip = 0)
         {

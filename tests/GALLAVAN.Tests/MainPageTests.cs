@@ -20,7 +20,10 @@ namespace GALLAVAN.Tests
             Assert.NotEqual(Line_After(before, "Smokefree"), Line_After(after, "Smokefree"));
             Assert.NotEqual(Line_After(before, "Money saved"), Line_After(after, "Money saved"));
             Assert.Matches(@"^\d+\.\d\d ¤$", Line_After(after, "Money saved"));
-            Assert.Contains("Tip ", after);
+            // A random entry of the tip list, shown above the button that opens the list.
+            string tip = Regex.Match(after, @"\] (.+)\n\[\d+\] \(button\) Read more tips").Groups[1].Value;
+            device.Tap("(button) Read more tips");
+            Assert.Contains("] " + tip + "\n", device.Show() + "\n");
         }
 
         [Theory]

@@ -63,7 +63,8 @@ namespace GALLAVAN.Tests
             device.Type("(entry) Ann", "Anna");
             device.Tap("(picture) default_user_", 0);
             device.Tap("(button) Select own image");
-            string form = device.Show();
+            // The picked picture is cropped off the main thread before the layer closes.
+            string form = device.Show_Until("-- layer", present: false);
             Assert.DoesNotContain("-- layer", form);
             device.Tap("(button) Save");
             Assert.Equal("Anna", Data.Scalar<string>(device, "select Person_Name from person_list where Person_ID=1"));
