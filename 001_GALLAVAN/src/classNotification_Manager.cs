@@ -10,6 +10,8 @@ using CoreWSM.manager;
 using CoreWSM.viewmodel;
 using Forms9Patch;
 using GALLAVAN.fenrotia;
+using GALLAVAN.ic_class;
+using GALLAVAN.ic_db;
 using Xamarin.Forms;
 
 [assembly: Xamarin.Forms.Dependency(typeof(GALLAVAN.ic_service.classNotification_Manager))]
@@ -142,16 +144,16 @@ namespace GALLAVAN
                         if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress", false); }
                         if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress to notification list", false); }
 
-                        // Same scheduling as the Motivation branch, using the same time-of-day
-                        // offset and the same future-only rule.
-                        Random random = new Random();
+                        // Same scheduling as the Motivation branch, with the type's own stored hour
+                        // and the same future-only rule. Each reminder tells how long the selected
+                        // attempt will have been smoke free at its time.
+                        table_try_list Try_Selected = CoreDB.Query<table_try_list>("select * from try_list where Try_ID=?", CoreRun.Get<int>("Try_ID_Selected")).First();
 
                         foreach (DateTime Each_DateTime in CoreClock.EachInterval(CoreNotification_Interval_In.Interval_Run, CoreNotification_Interval_In.Interval_Start_DateTime, CoreNotification_Interval_In.Interval_End_DateTime, CoreClockFormat.Date_Config_EN_TS))
                         {
                             if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress to notification list " + Each_DateTime.ToString(), false); }
 
-                            // The offset comes from the same stored hour as the Motivation branch,
-                            // so both types fire at the same time of day.
+                            // The offset comes from Notification_Hour_Progress.
                             DateTime check = Each_DateTime.AddSeconds(Add_Random_Difference_Seconds);
                             if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress notification in " + check.ToString(), false); }
 
@@ -164,7 +166,7 @@ namespace GALLAVAN
                                 {
                                     Channel_ID = CorePushConfig.Notification_ID_Global,
                                     Title = Translator.Instance["App_Name"],
-                                    Message = Translator.Instance[ConfigProject.Motivation_Notification_Text.ElementAt(random.Next(0, ConfigProject.Motivation_Notification_Text.Count)).Value],
+                                    Message = Translator.Instance["Smokefree"] + " " + BackCalculator.Range_Difference(Math.Round((check.ToUniversalTime() - Try_Selected.Try_Started_DateTime).TotalSeconds)),
                                     Vibrate = CoreRun.Get<bool>("Notification_Vibrate"),
                                     Notify_DateTime_Local = check,
                                     Notification_Type = Notification_Type_In,
@@ -172,7 +174,7 @@ namespace GALLAVAN
                                 });
                             } else
                             {
-                                if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync not add Motivation notification in " + check.ToString(), false); }
+                                if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync not add Progress notification in " + check.ToString(), false); }
                             }
 
                         }

@@ -97,6 +97,16 @@ namespace GALLAVAN.Droid
             CorePerformance.Performance_Complete();
         }
 
+        protected override void OnDestroy()
+        {
+            // Removes what OnCreate added to the process-wide events, so a recreated activity
+            // does not add them twice and this one can be released.
+            AppDomain.CurrentDomain.UnhandledException -= CoreExceptionHandler.CurrentDomainOnUnhandledException;
+            TaskScheduler.UnobservedTaskException -= CoreExceptionHandler.TaskSchedulerOnUnobservedTaskException;
+            AndroidEnvironment.UnhandledExceptionRaiser -= AndroidEnvironment_UnhandledExceptionRaiser;
+            base.OnDestroy();
+        }
+
         void AndroidEnvironment_UnhandledExceptionRaiser(object sender, RaiseThrowableEventArgs e)
         {
             CoreLog.debug("CoreExceptionHandler AndroidEnvironment_UnhandledExceptionRaiser");

@@ -18,7 +18,8 @@ namespace GALLAVAN.Tests
         public string Data { get; }
         public string Last_Screen { get; private set; } = "";
 
-        public Device(string data = null, string server = null)
+        /// <param name="time_zone">The device's time zone (TZ), where the test needs one other than this machine's.</param>
+        public Device(string data = null, string server = null, string time_zone = null)
         {
             Data = data ?? Temp_Folder();
             string host = Path.Combine(AppContext.BaseDirectory, "AndroidHost.dll");
@@ -27,6 +28,7 @@ namespace GALLAVAN.Tests
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(Data);
             if (server != null) { start.ArgumentList.Add("--server"); start.ArgumentList.Add(server); }
+            if (time_zone != null) start.Environment["TZ"] = time_zone;
             Process = Process.Start(start);
             Process.ErrorDataReceived += (s, e) => { if (e.Data != null) Errors.AppendLine(e.Data); };
             Process.BeginErrorReadLine();

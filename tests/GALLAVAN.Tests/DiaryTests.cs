@@ -1,12 +1,13 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace GALLAVAN.Tests
 {
     public class DiaryTests
     {
-        static Device Diary_Page()
+        static Device Diary_Page(string time_zone = null)
         {
-            var device = new Device();
+            var device = new Device(time_zone: time_zone);
             Data.First_Start(device);
             device.Send("menu");
             device.Tap("(tap) Diary");
@@ -31,7 +32,7 @@ namespace GALLAVAN.Tests
         [Fact]
         public void An_Entry_Is_Added_Edited_And_Deleted_With_Its_Trigger_Counts()
         {
-            using var device = Diary_Page();
+            using var device = Diary_Page("Asia/Tokyo");
             Assert.Contains("No diary in DB", device.Show());
             Add_Entry(device, "Feeling aggressive", "Feeling hungry", "Doing coffee", "Whom alone");
             string list = device.Show();
@@ -42,8 +43,10 @@ namespace GALLAVAN.Tests
             Assert.Equal(1, Stat(device, "Feeling", "2"));
             Assert.Equal(4, Stat_Rows(device));
 
-            // Hungry out, sad in: the count moves from one trigger to the other.
+            // Hungry out, sad in: the count moves from one trigger to the other. The new date is saved.
             device.Tap("Desire 3");
+            string time = Regex.Match(device.Show(), @"\(time\) (\d\d:\d\d)").Groups[1].Value;
+            device.Send("pick " + device.Find("(date)") + " 2025-06-01");
             device.Tap("Feeling hungry");
             device.Tap("Feeling sad");
             device.Tap("(button) Save");
@@ -52,6 +55,9 @@ namespace GALLAVAN.Tests
             Assert.Equal(1, Data.Scalar<int>(device, "select count(*) from diary_stat_list where Diary_Stat_Type='Feeling' and Diary_Stat_Trigger='10'"));
 
             device.Tap("Desire 3");
+            string form = device.Show();
+            Assert.Contains("(date) 2025-06-01", form);
+            Assert.Contains("(time) " + time, form);
             device.Tap("(button) Diary entry delete");
             device.Send("answer Yes");
             Assert.Contains("No diary in DB", device.Show());

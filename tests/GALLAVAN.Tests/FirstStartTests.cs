@@ -41,6 +41,17 @@ namespace GALLAVAN.Tests
             device.Send("answer Close");
             Assert.Contains("Start in smoke free life", device.Show());
             Assert.Equal(0, Data.Scalar<int>(device, "select count(*) from person_list"));
+
+            // A count that is not a number is refused the same way; its plus button counts from 0.
+            device.Type("(entry) <>", "Ann");
+            device.Type("(entry) 0", "abc");
+            device.Tap("Try start button");
+            Assert.Contains("Error try cigarettes used per day missing", device.Show());
+            device.Send("answer Close");
+            Assert.Equal(0, Data.Scalar<int>(device, "select count(*) from person_list"));
+            device.Show();
+            Assert.Equal("tapped far-plus-square", device.Send("tap " + (device.Find("(entry) abc") + 1)));
+            Assert.Contains("(entry) 1\n", device.Show());
         }
     }
 }

@@ -12,7 +12,7 @@ namespace GALLAVAN.Tests
         [Fact]
         public void The_Counter_Runs_On_The_Main_Loop()
         {
-            using var device = new Device();
+            using var device = new Device(time_zone: "Asia/Tokyo");
             Data.First_Start(device, price: "6000");
             string before = device.Show();
             device.Send("wait 3");
@@ -20,6 +20,8 @@ namespace GALLAVAN.Tests
             Assert.NotEqual(Line_After(before, "Smokefree"), Line_After(after, "Smokefree"));
             Assert.NotEqual(Line_After(before, "Money saved"), Line_After(after, "Money saved"));
             Assert.Matches(@"^\d+\.\d\d ¤$", Line_After(after, "Money saved"));
+            // Counted from the start just saved, whatever the device's time zone (UTC+9 here).
+            Assert.Matches(@"^(\d+m )?\d+s $", Line_After(after, "Smokefree"));
             // A random entry of the tip list, shown above the button that opens the list.
             string tip = Regex.Match(after, @"\] (.+)\n\[\d+\] \(button\) Read more tips").Groups[1].Value;
             device.Tap("(button) Read more tips");

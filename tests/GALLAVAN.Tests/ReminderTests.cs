@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -33,6 +34,14 @@ namespace GALLAVAN.Tests
             Assert.Equal(DateTime.Parse(weekly[0].Substring(4, 10)).AddDays(7).ToString("yyyy-MM-dd"), weekly[1].Substring(4, 10));
             device.Tap("(switch) on");
             Assert.Equal("no notifications", device.Send("notifications"));
+
+            // Progress reminders tell the smoke-free time at each reminder.
+            device.Tap("(switch) off", 1);
+            var watch = Stopwatch.StartNew();
+            string[] progress = Reminders(device);
+            for (; progress.Length == 0 && watch.Elapsed.TotalSeconds < 30; progress = Reminders(device)) device.Send("wait 1");
+            Assert.NotEmpty(progress);
+            Assert.All(progress, line => Assert.Matches(@" GALLAVAN: Smokefree \d+[YMdhms] .*\(Progress\)$", line));
         }
 
         [Fact]

@@ -134,7 +134,7 @@ namespace GALLAVAN.fenrotia
                 { 
                     {"Ads_Allowed_Show", typeof(bool) },
                     {"Notification_Show_General", typeof(bool) },
-                    {"BMIStatsSelectedField", typeof(string) },
+                    {"StatsSelectedField", typeof(string) },
                     {"Mobile_Device_Allowed_Commercial", typeof(bool) },
                     {"Notification_Silence", typeof(bool) },
                     {"Notification_Vibrate", typeof(bool) },

@@ -20,14 +20,18 @@ namespace GALLAVAN.ic_class
                 DrawArc(args.Surface.Canvas, circle, progress, strokeWidth, foregroundColor);
             };
         }
-        private void DrawCircle(SKCanvas canvas, Circle circle, float strokewidth, SKColor color) => canvas.DrawCircle(circle.Center, circle.Redius, new SKPaint { StrokeWidth = strokewidth, Color = color, IsStroke = true });
+        private void DrawCircle(SKCanvas canvas, Circle circle, float strokewidth, SKColor color)
+        {
+            // Each paint is native memory, released as soon as it has drawn.
+            using (SKPaint paint = new SKPaint { StrokeWidth = strokewidth, Color = color, IsStroke = true }) canvas.DrawCircle(circle.Center, circle.Redius, paint);
+        }
 
         private void DrawArc(SKCanvas canvas, Circle circle, Func<float> progress, float strokewidth, SKColor color)
         {
             // progress is read at paint time as a percent, e.g. 50 sweeps 180 degrees. Angle 270
             // starts at the top and the arc runs clockwise.
             float sweepAngle = progress() * 3.6f; //percent 360
-            canvas.DrawArc(circle.Rect, 270, sweepAngle, false, new SKPaint { StrokeWidth = strokewidth, Color = color, IsStroke = true });
+            using (SKPaint paint = new SKPaint { StrokeWidth = strokewidth, Color = color, IsStroke = true }) canvas.DrawArc(circle.Rect, 270, sweepAngle, false, paint);
         }
     }
 }

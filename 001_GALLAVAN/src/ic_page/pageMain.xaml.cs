@@ -39,10 +39,10 @@ namespace GALLAVAN.ic_page
                 
                 if (!CoreWSM.CrossCoreAds.HideAds())
                 {
-                    // The banner is built inside Task.Run so the constructor returns without
-                    // waiting for it, and its timing span opens and closes on that task rather
-                    // than the constructor's.
-                    Task.Run(async () =>
+                    // The banner is built on the main thread, as views must be, but posted so the
+                    // constructor returns without waiting for it; its timing span opens and closes
+                    // there rather than in the constructor's.
+                    Device.BeginInvokeOnMainThread(() =>
                     {
                         CoreWSM.debug.CorePerformance.Track("pageMain Ads Banner Background", true);
                         CoreWSM.AdsBanner Ads_Interface = new CoreWSM.AdsBanner();

@@ -416,7 +416,7 @@ namespace GALLAVAN.ic_pagemodel
 
         /// <summary>
         /// The status is checked again at execution time, because the button's visibility may lag
-        /// behind a status change.
+        /// behind a status change; without a current try the advice is shown as well.
         /// </summary>
         public ICommand Diary_Entry_Add_Command
         {
@@ -425,7 +425,7 @@ namespace GALLAVAN.ic_pagemodel
 
                 return new Xamarin.Forms.Command(() =>
                 {
-                    if (Try_Now.Try_Status == "Active")
+                    if (Try_Now != null && Try_Now.Try_Status == "Active")
                       {
                             CoreWSM.CoreMenu.Navigate_To("menu_diary_entry");
                             // The entry page model is prepared for adding after navigation has

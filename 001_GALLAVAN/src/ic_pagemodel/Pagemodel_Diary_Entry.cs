@@ -105,9 +105,8 @@ namespace GALLAVAN.ic_pagemodel
 
         public int Diary_Did_Smoke_How_Much_Int 
         {
-            // int.Parse throws on an empty or non-numeric entry. In Diary_Entry_Add and
-            // Diary_Entry_Edit that exception reaches their catch, so nothing is saved and no
-            // navigation happens.
+            // int.Parse throws on an empty or non-numeric entry. Diary_Entry_Add and
+            // Diary_Entry_Edit check for that first and show a message instead.
             get => int.Parse(Diary_Did_Smoke_How_Much_Entry);
         }
 
@@ -116,12 +115,12 @@ namespace GALLAVAN.ic_pagemodel
             get => new Command(() =>
             {
                 {
-                    if (string.IsNullOrWhiteSpace(Diary_Did_Smoke_How_Much_Entry))
+                    if (!int.TryParse(Diary_Did_Smoke_How_Much_Entry, out _))
                     {
                         Diary_Did_Smoke_How_Much_Entry = "0";
                     }
 
-                    // A blank entry counts as 0, so "" becomes "1".
+                    // A blank or non-numeric entry counts as 0, so "" becomes "1".
                     Diary_Did_Smoke_How_Much_Entry = (int.Parse(Diary_Did_Smoke_How_Much_Entry) + 1).ToString();
                 }
             });
@@ -132,14 +131,13 @@ namespace GALLAVAN.ic_pagemodel
             get => new Command(() =>
             {
                 {
-                    if (string.IsNullOrWhiteSpace(Diary_Did_Smoke_How_Much_Entry))
+                    if (!int.TryParse(Diary_Did_Smoke_How_Much_Entry, out _))
                     {
                         Diary_Did_Smoke_How_Much_Entry = "0";
                     }
 
-                    // There is no lower bound here, so "0" becomes "-1". A blank entry is first
-                    // treated as "0", so it also becomes "-1".
-                    Diary_Did_Smoke_How_Much_Entry = (int.Parse(Diary_Did_Smoke_How_Much_Entry) - 1).ToString();
+                    // The count stops at "0"; a blank or non-numeric entry is first treated as "0".
+                    Diary_Did_Smoke_How_Much_Entry = Math.Max(0, int.Parse(Diary_Did_Smoke_How_Much_Entry) - 1).ToString();
                 }
             });
         }
@@ -335,9 +333,11 @@ namespace GALLAVAN.ic_pagemodel
                                 new Command(() =>
                                 {
                                     // Captured before Diary_List_Row_Data is cleared below. The
-                                    // background task may run after the clear, so it has to use
-                                    // this local rather than the field.
+                                    // background task may run after the clear, or after the next
+                                    // form has set the fields, so it has to use these locals.
                                     var Diary_To_Delete = Diary_List_Row_Data.Table_Diary_To_Edit_Data;
+                                    int Try_ID = Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID;
+                                    DateTime Insert_DateTime = Diary_Insert_DateTime_Entry;
 
                                     // This runs in the background and is not awaited. The row
                                     // update, list refresh and navigation below go ahead without
@@ -349,9 +349,9 @@ namespace GALLAVAN.ic_pagemodel
                                         // other way round, and Edit passes both. The stored
                                         // comma-joined strings are split back, so "a,b" becomes
                                         // ["a","b"].
-                                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, new List<string>(), Diary_To_Delete.Diary_Feelings.Split(",").ToList(), "Feeling", Diary_Insert_DateTime_Entry);
-                                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, new List<string>(), Diary_To_Delete.Diary_What_Are_Y_Doing.Split(",").ToList(), "Doing", Diary_Insert_DateTime_Entry);
-                                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, new List<string>(), new List<string> { Diary_To_Delete.Diary_With_Whom_Are_Y }, "Whom", Diary_Insert_DateTime_Entry);
+                                        classDiary_Stat.IRD(Try_ID, new List<string>(), Diary_To_Delete.Diary_Feelings.Split(",").ToList(), "Feeling", Insert_DateTime);
+                                        classDiary_Stat.IRD(Try_ID, new List<string>(), Diary_To_Delete.Diary_What_Are_Y_Doing.Split(",").ToList(), "Doing", Insert_DateTime);
+                                        classDiary_Stat.IRD(Try_ID, new List<string>(), new List<string> { Diary_To_Delete.Diary_With_Whom_Are_Y }, "Whom", Insert_DateTime);
 
                                         DependencyService.Get<IList_Data_Manager>().Content_Updated(new List<string> { "diary_stat_list" });
                                     });
@@ -490,9 +490,9 @@ namespace GALLAVAN.ic_pagemodel
                     }
                 }
 
-                // The stored time is shown in local time. Diary_Entry_Add stores the picker value
-                // as it is.
-                Diary_Insert_DateTime_Entry = Diary_List_Row_Data.Diary_Insert_DateTime.ToLocalTime();
+                // Diary_Entry_Add and Diary_Entry_Edit store the picker value as it is, so it is
+                // shown as it is.
+                Diary_Insert_DateTime_Entry = Diary_List_Row_Data.Diary_Insert_DateTime;
 
                 Diary_Entry_Form_Is_Add_Visible = false;
                 Diary_Entry_Form_Is_Edit_Visible = true;
@@ -529,6 +529,11 @@ namespace GALLAVAN.ic_pagemodel
                     G_Err = G_Err + "\n" + Translator.Instance["Error_Diary_Whom_Selected_Is_0"];
                 }
 
+                if (!int.TryParse(Diary_Did_Smoke_How_Much_Entry, out _))
+                {
+                    G_Err = G_Err + "\n" + Translator.Instance["Error_Diary_Did_Smoke_How_Much_Missing"];
+                }
+
                 if (string.IsNullOrWhiteSpace(G_Err))
                 {
                     {
@@ -551,12 +556,17 @@ namespace GALLAVAN.ic_pagemodel
                         });
 
                         // The statistics update is not awaited. The list refresh and navigation
-                        // below can finish before it does.
+                        // below can finish before it does, so it works on the saved values, not on
+                        // the form's fields, which the next form reassigns.
+                        int Try_ID = Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID;
+                        List<string> Feeling_Selected = Diary_Feeling_Selected, Doing_Selected = Diary_Doing_Selected;
+                        string Whom_Selected = Diary_Whom_Selected;
+                        DateTime Insert_DateTime = Diary_Insert_DateTime_Entry;
                         Task.Run(async () =>
                         {
-                            classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, Diary_Feeling_Selected, new List<string>(), "Feeling", Diary_Insert_DateTime_Entry);
-                            classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, Diary_Doing_Selected, new List<string>(), "Doing", Diary_Insert_DateTime_Entry);
-                            classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, new List<string> { Diary_Whom_Selected }, new List<string>(), "Whom", Diary_Insert_DateTime_Entry);
+                            classDiary_Stat.IRD(Try_ID, Feeling_Selected, new List<string>(), "Feeling", Insert_DateTime);
+                            classDiary_Stat.IRD(Try_ID, Doing_Selected, new List<string>(), "Doing", Insert_DateTime);
+                            classDiary_Stat.IRD(Try_ID, new List<string> { Whom_Selected }, new List<string>(), "Whom", Insert_DateTime);
 
                             DependencyService.Get<IList_Data_Manager>().Content_Updated(new List<string> { "diary_stat_list" });
                         });
@@ -603,6 +613,11 @@ namespace GALLAVAN.ic_pagemodel
                 {
                     G_Err = G_Err + "\n" + Translator.Instance["Error_Diary_Whom_Selected_Is_0"];
                 }
+
+                if (!int.TryParse(Diary_Did_Smoke_How_Much_Entry, out _))
+                {
+                    G_Err = G_Err + "\n" + Translator.Instance["Error_Diary_Did_Smoke_How_Much_Missing"];
+                }
                 
                 if (string.IsNullOrWhiteSpace(G_Err))
                 {
@@ -615,12 +630,16 @@ namespace GALLAVAN.ic_pagemodel
                     string Old_Whom = Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_With_Whom_Are_Y;
 
                     // This runs in the background and is not awaited. The update and navigation
-                    // below do not depend on it finishing.
+                    // below do not depend on it finishing, so it works on the saved values.
+                    int Try_ID = Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID;
+                    List<string> Feeling_Selected = Diary_Feeling_Selected, Doing_Selected = Diary_Doing_Selected;
+                    string Whom_Selected = Diary_Whom_Selected;
+                    DateTime Insert_DateTime = Diary_Insert_DateTime_Entry;
                     Task.Run(async () =>
                     {
-                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, Diary_Feeling_Selected, Old_Feelings, "Feeling", Diary_Insert_DateTime_Entry);
-                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, Diary_Doing_Selected, Old_Doing, "Doing", Diary_Insert_DateTime_Entry);
-                        classDiary_Stat.IRD(Pagemodel_Holder.Pagemodel_Diary_Instance.Try_Now.Try_ID, new List<string> { Diary_Whom_Selected }, new List<string> { Old_Whom }, "Whom", Diary_Insert_DateTime_Entry);
+                        classDiary_Stat.IRD(Try_ID, Feeling_Selected, Old_Feelings, "Feeling", Insert_DateTime);
+                        classDiary_Stat.IRD(Try_ID, Doing_Selected, Old_Doing, "Doing", Insert_DateTime);
+                        classDiary_Stat.IRD(Try_ID, new List<string> { Whom_Selected }, new List<string> { Old_Whom }, "Whom", Insert_DateTime);
 
                         DependencyService.Get<IList_Data_Manager>().Content_Updated(new List<string> { "diary_stat_list" });
                     });
@@ -630,6 +649,7 @@ namespace GALLAVAN.ic_pagemodel
                     Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_Feelings = string.Join(",", Diary_Feeling_Selected);
                     Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_What_Are_Y_Doing = string.Join(",", Diary_Doing_Selected);
                     Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_With_Whom_Are_Y = Diary_Whom_Selected;
+                    Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_Insert_DateTime = Diary_Insert_DateTime_Entry;
 
                     // Seconds are kept here, while the entry time set in Diary_Entry_Add_Show
                     // drops them.

@@ -188,8 +188,7 @@ namespace GALLAVAN.ic_pagemodel
     }
     public int Try_Cigarettes_Used_Per_Day_Entry_Int
     {
-      // Throws on empty or non-numeric text; the save command checks for empty and "0" first, but
-      // text such as "abc" still reaches this parse.
+      // Throws on empty or non-numeric text; the save command checks for both first.
       get { return int.Parse(try_Cigarettes_Used_Per_Day_Entry); }
     }
     public ICommand Try_Cigarettes_Used_Per_Day_Plus
@@ -198,9 +197,9 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                // Empty input is treated as 0 before stepping; the backing field is written
-                // directly so no notification fires for the intermediate value.
-                if(string.IsNullOrWhiteSpace(try_Cigarettes_Used_Per_Day_Entry))
+                // Empty or non-numeric input is treated as 0 before stepping; the backing field is
+                // written directly so no notification fires for the intermediate value.
+                if(!int.TryParse(try_Cigarettes_Used_Per_Day_Entry, out _))
                     try_Cigarettes_Used_Per_Day_Entry = "0";
 
                 Try_Cigarettes_Used_Per_Day_Entry = (int.Parse(try_Cigarettes_Used_Per_Day_Entry) + 1).ToString();
@@ -214,7 +213,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(try_Cigarettes_Used_Per_Day_Entry))
+                if(!int.TryParse(try_Cigarettes_Used_Per_Day_Entry, out _))
                     try_Cigarettes_Used_Per_Day_Entry = "0";
 
                 // Stepping below 0 gives "-1", which the setter clamps back to "0", so the minus
@@ -255,7 +254,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(Try_Cigarettes_In_Box_Entry))
+                if(!int.TryParse(Try_Cigarettes_In_Box_Entry, out _))
                     Try_Cigarettes_In_Box_Entry = "0";
 
                 Try_Cigarettes_In_Box_Entry = (int.Parse(Try_Cigarettes_In_Box_Entry) + 1).ToString();
@@ -271,7 +270,7 @@ namespace GALLAVAN.ic_pagemodel
             {
                 // Unlike the per-day stepper this goes through the property, so an empty entry
                 // first raises a change to "0" and then to the stepped value.
-                if(string.IsNullOrWhiteSpace(Try_Cigarettes_In_Box_Entry))
+                if(!int.TryParse(Try_Cigarettes_In_Box_Entry, out _))
                     Try_Cigarettes_In_Box_Entry = "0";
 
                 Try_Cigarettes_In_Box_Entry = (int.Parse(Try_Cigarettes_In_Box_Entry) - 1).ToString();
@@ -310,7 +309,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(Try_Price_Per_Box_Entry))
+                if(!double.TryParse(Try_Price_Per_Box_Entry, out _))
                     Try_Price_Per_Box_Entry = "0";
 
                 // Stepping by 0.1 in binary floating point can leave long fractions in the text,
@@ -326,7 +325,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(Try_Price_Per_Box_Entry))
+                if(!double.TryParse(Try_Price_Per_Box_Entry, out _))
                     Try_Price_Per_Box_Entry = "0";
 
                 Try_Price_Per_Box_Entry = (double.Parse(Try_Price_Per_Box_Entry) - 0.1).ToString();
@@ -375,7 +374,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(Try_Years_Smoked_Entry))
+                if(!int.TryParse(Try_Years_Smoked_Entry, out _))
                     Try_Years_Smoked_Entry = "0";
 
                 Try_Years_Smoked_Entry = (int.Parse(Try_Years_Smoked_Entry) + 1).ToString();
@@ -389,7 +388,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             return new Command(() =>
             {
-                if(string.IsNullOrWhiteSpace(Try_Years_Smoked_Entry))
+                if(!int.TryParse(Try_Years_Smoked_Entry, out _))
                     Try_Years_Smoked_Entry = "0";
 
                 Try_Years_Smoked_Entry = (int.Parse(Try_Years_Smoked_Entry) - 1).ToString();
@@ -422,17 +421,17 @@ namespace GALLAVAN.ic_pagemodel
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Person_Name_Missing"];
                     }
-                    // A value counts as missing when it is blank or exactly "0"; text such as "00"
-                    // or "0.0" passes this check.
-                    if(string.IsNullOrWhiteSpace(Try_Cigarettes_Used_Per_Day_Entry) || Try_Cigarettes_Used_Per_Day_Entry == "0")
+                    // A value counts as missing when it is blank, exactly "0" or not a number; text
+                    // such as "00" passes this check.
+                    if(string.IsNullOrWhiteSpace(Try_Cigarettes_Used_Per_Day_Entry) || Try_Cigarettes_Used_Per_Day_Entry == "0" || !int.TryParse(Try_Cigarettes_Used_Per_Day_Entry, out _))
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Try_Cigarettes_Used_Per_Day_Missing"];
                     }
-                    if(string.IsNullOrWhiteSpace(Try_Cigarettes_In_Box_Entry) || Try_Cigarettes_In_Box_Entry == "0")
+                    if(string.IsNullOrWhiteSpace(Try_Cigarettes_In_Box_Entry) || Try_Cigarettes_In_Box_Entry == "0" || !int.TryParse(Try_Cigarettes_In_Box_Entry, out _))
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Try_Cigarettes_In_Box_Missing"];
                     }
-                    if(string.IsNullOrWhiteSpace(Try_Price_Per_Box_Entry) || Try_Price_Per_Box_Entry == "0")
+                    if(string.IsNullOrWhiteSpace(Try_Price_Per_Box_Entry) || Try_Price_Per_Box_Entry == "0" || !double.TryParse(Try_Price_Per_Box_Entry, out _))
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Try_Price_Per_Box_Missing"];
                     }
@@ -440,7 +439,7 @@ namespace GALLAVAN.ic_pagemodel
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Try_Price_Per_Box_Currency_Missing"];
                     }
-                    if(string.IsNullOrWhiteSpace(Try_Years_Smoked_Entry)|| Try_Years_Smoked_Entry == "0")
+                    if(string.IsNullOrWhiteSpace(Try_Years_Smoked_Entry)|| Try_Years_Smoked_Entry == "0" || !int.TryParse(Try_Years_Smoked_Entry, out _))
                     {
                         errorMessages += "\n" + Translator.Instance["Error_Try_Years_Smoked_Missing"];
                     }

@@ -49,7 +49,7 @@ namespace GALLAVAN.ic_pagemodel
           }
           // Blocks the calling thread until the main thread has swapped the list in, so callers
           // see the new collection once the task returns.
-          ManualResetEvent mre = new ManualResetEvent(false);
+          using ManualResetEvent mre = new ManualResetEvent(false);
           Xamarin.Essentials.MainThread.BeginInvokeOnMainThread(
           async () =>
               {
@@ -93,7 +93,7 @@ namespace GALLAVAN.ic_pagemodel
               Diary_List_OC_Temp.Add(new viewmodelDiary_List_Row(row));
             }
           }
-          ManualResetEvent mre = new ManualResetEvent(false);
+          using ManualResetEvent mre = new ManualResetEvent(false);
             Xamarin.Essentials.MainThread.BeginInvokeOnMainThread(
                 () =>
                     {
@@ -223,7 +223,7 @@ namespace GALLAVAN.ic_pagemodel
             CoreLog.debug("App Refresh_Try_List "+row.Try_ID.ToString());
             Try_List_OC_Temp.Add(new viewmodelTry_List_Row(row));
           }
-                    ManualResetEvent mre = new ManualResetEvent(false);
+                    using ManualResetEvent mre = new ManualResetEvent(false);
             Xamarin.Essentials.MainThread.BeginInvokeOnMainThread(
                 () =>
                     {
@@ -253,17 +253,17 @@ namespace GALLAVAN.ic_pagemodel
             CoreLog.debug("Pagemodel_Global change Try_Now");
             try_Now = value;
             
-            // A null value clears only the current attempt; the stored selection and the
-            // remembered attempt are kept.
+            // A null value clears only the current attempt and its diary list; the stored
+            // selection and the remembered attempt are kept.
             if (value != null)
             {
                 Try_Now_Store = value;
                 CoreRun.Save<int>("Try_ID_Selected", value.Try_ID);
-
-                // Not awaited; the diary list reloads for the new attempt while this setter
-                // carries on.
-                Refresh_Diary_List();
             }
+
+            // Not awaited; the diary list reloads for the new attempt, or empties without one,
+            // while this setter carries on.
+            Refresh_Diary_List();
 
             OnPropertyChanged("Try_Now");
         }

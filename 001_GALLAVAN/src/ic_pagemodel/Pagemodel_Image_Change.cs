@@ -147,7 +147,8 @@ namespace GALLAVAN.ic_pagemodel {
 
                 await Task.Delay(300);
 
-                // Aspect ratio 1:1 forces a square crop.
+                // Aspect ratio 1:1 forces a square crop. The result is handled on the main
+                // thread, since it changes bound properties and closes the layer.
                 await PictureService.Current.Crop(new CropSettings { CropShape = CropSettings.CropShapeType.Rectangle, AspectRatioX = 1, AspectRatioY = 1 }, Image_Full_Path)
                 .ContinueWith(t => {
                   CoreLog.debugJSON("Pagemodel_Image_Change Picture_Make_Own_Image_Command return", t, false);
@@ -155,6 +156,7 @@ namespace GALLAVAN.ic_pagemodel {
                     Frame_Visible = true;
                     CoreLog.debug("Pagemodel_Image_Change Picture_Make_Own_Image_Command IsFaulted", false);
                     var exception = t.Exception;
+                    CoreExceptionHandler.SentryException(exception, true);
                   } else {
                     if (t.IsCanceled) {
                       Frame_Visible = true;
@@ -195,7 +197,7 @@ namespace GALLAVAN.ic_pagemodel {
                       } //if (t.IsCompletedSuccessfully)
                     } //else if (t.IsCanceled)
                   } //else if (t.IsFaulted)
-                }); //.ContinueWith(t => {
+                }, TaskScheduler.FromCurrentSynchronizationContext()); //.ContinueWith(t => {
 
                 CoreLog.debug("Pagemodel_Image_Change Picture_Make_Own_Image_Command end", false);
               } catch (Exception ignore) {
@@ -259,6 +261,7 @@ namespace GALLAVAN.ic_pagemodel {
                     Frame_Visible = true;
                     CoreLog.debug("Pagemodel_Image_Change Picture_Select_Own_Image_Command IsFaulted", false);
                     var exception = t.Exception;
+                    CoreExceptionHandler.SentryException(exception, true);
                   }
                   else {
                     if (t.IsCanceled) {
@@ -294,7 +297,7 @@ namespace GALLAVAN.ic_pagemodel {
                       } //if (t.IsCompletedSuccessfully)
                     } //else if (t.IsCanceled)
                   } //else if (t.IsFaulted)
-                }); //.ContinueWith(t => {
+                }, TaskScheduler.FromCurrentSynchronizationContext()); //.ContinueWith(t => {
               }
               catch (Exception ignore) {
                 CoreExceptionHandler.SentryException(ignore, true);
@@ -358,8 +361,8 @@ namespace GALLAVAN.ic_pagemodel {
           Pagemodel_Holder.Pagemodel_Person_Instance.Person_Picture_Local_CorePictureHelper.Picture_New = Picture_Local;
           Pagemodel_Holder.Pagemodel_Person_Instance.Person_Picture_Local_CorePictureHelper.Picture_Remove = Picture_Remove;
           if (Picture_ImageSource != null) {
-            // The image source is set on the main thread because it is a bound property and this
-            // method can be called from a task continuation.
+            // The image source is a bound property, so it is set on the main thread (at once
+            // when this already runs there).
             MainThread.BeginInvokeOnMainThread(() => {
               Pagemodel_Holder.Pagemodel_Person_Instance.Person_Picture_Local_ImageSource = Picture_ImageSource;
             });

@@ -221,6 +221,8 @@ namespace GALLAVAN.ic_pagemodel {
                         OnPropertyChanged(new PropertyChangedEventArgs("Person_Name"));
                         OnPropertyChanged(new PropertyChangedEventArgs("Person_Sex"));
                         OnPropertyChanged(new PropertyChangedEventArgs("Person_Birth_Date_Text"));
+                        OnPropertyChanged(new PropertyChangedEventArgs("Person_Birth_Date_Zodiac"));
+                        OnPropertyChanged(new PropertyChangedEventArgs("Person_Birth_Date_Zodiac_Icon"));
                         OnPropertyChanged(new PropertyChangedEventArgs("Person_Picture_ImageSource"));
 
                         // Try_Check comes before the diary check, which depends on the canceled
@@ -537,7 +539,8 @@ namespace GALLAVAN.ic_pagemodel {
                         // cigarette. For 20 a day: 0.01389 / 60 * 600 ≈ 0.1389.
                         double lifetime = MinutenUnterRauch / 60 * 600;
 
-                        DateTime now = CoreClock.DateTimeNow();
+                        // In UTC, as Try_Started_DateTime is stored.
+                        DateTime now = CoreClock.DateTimeNow(CoreClockFormat.FormatUniversal);
 
                         DateTime win_Streak_Next = Try_Now.Try_Started_DateTime;
 

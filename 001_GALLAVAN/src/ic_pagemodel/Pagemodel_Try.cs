@@ -255,10 +255,10 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                // Blank text is treated as 0 before adding, so Plus on an empty field gives "1".
+                // Blank or non-numeric text is treated as 0 before adding, so Plus on it gives "1".
                 // This writes the backing field directly, without raising a change event, because
                 // the setter call just below raises one.
-                if(string.IsNullOrWhiteSpace(this.try_Cigarettes_Used_Per_Day_Entry)==true)
+                if(Int32.TryParse(this.try_Cigarettes_Used_Per_Day_Entry, out _) == false)
                 {
                     this.try_Cigarettes_Used_Per_Day_Entry = "0";
                 }
@@ -270,7 +270,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.try_Cigarettes_Used_Per_Day_Entry) == true)
+                if (Int32.TryParse(this.try_Cigarettes_Used_Per_Day_Entry, out _) == false)
                 {
                     this.try_Cigarettes_Used_Per_Day_Entry = "0";
                 }
@@ -312,9 +312,9 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                // Here blank text goes through the setter, which raises an event for "0" before
-                // the event for "1".
-                if (string.IsNullOrWhiteSpace(this.Try_Cigarettes_In_Box_Entry) == true)
+                // Here blank or non-numeric text goes through the setter, which raises an event
+                // for "0" before the event for "1".
+                if (Int32.TryParse(this.Try_Cigarettes_In_Box_Entry, out _) == false)
                 {
                     this.Try_Cigarettes_In_Box_Entry = "0";
                 }
@@ -326,7 +326,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.Try_Cigarettes_In_Box_Entry) == true)
+                if (Int32.TryParse(this.Try_Cigarettes_In_Box_Entry, out _) == false)
                 {
                     this.Try_Cigarettes_In_Box_Entry = "0";
                 }
@@ -368,7 +368,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.Try_Price_Per_Box_Entry) == true)
+                if (Double.TryParse(this.Try_Price_Per_Box_Entry, out _) == false)
                 {
                     this.Try_Price_Per_Box_Entry = "0";
                 }
@@ -382,7 +382,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.Try_Price_Per_Box_Entry) == true)
+                if (Double.TryParse(this.Try_Price_Per_Box_Entry, out _) == false)
                 {
                     this.Try_Price_Per_Box_Entry = "0";
                 }
@@ -430,7 +430,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.Try_Years_Smoked_Entry) == true)
+                if (Int32.TryParse(this.Try_Years_Smoked_Entry, out _) == false)
                 {
                     this.Try_Years_Smoked_Entry = "0";
                 }
@@ -442,7 +442,7 @@ namespace GALLAVAN.ic_pagemodel
         {
             get => new Command(() =>
             {
-                if (string.IsNullOrWhiteSpace(this.Try_Years_Smoked_Entry) == true)
+                if (Int32.TryParse(this.Try_Years_Smoked_Entry, out _) == false)
                 {
                     this.Try_Years_Smoked_Entry = "0";
                 }
@@ -682,9 +682,9 @@ namespace GALLAVAN.ic_pagemodel
                 this.Try_Price_Per_Box_Currency_Entry = this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Price_Per_Box_Currency;
                 this.Try_Years_Smoked_Entry = this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Years_Smoked.ToString();
                 this.Try_Advice_Entry = this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Advice;
-                // Try_Started_DateTime is stored in UTC by Try_Add, but it is assigned to the
-                // picker here as it is, without conversion.
-                this.Try_Started_Entry = this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Started_DateTime;
+                // Try_Started_DateTime is stored in UTC by Try_Add, so the picker gets it in local
+                // time.
+                this.Try_Started_Entry = this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Started_DateTime.ToLocalTime();
 
                 this.Try_Form_Delete_Button_Visible = true;
                 this.Try_Add_New_Button_Visible = false;
@@ -866,9 +866,8 @@ namespace GALLAVAN.ic_pagemodel
 
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Years_Smoked = this.Try_Years_Smoked_Entry_Int;
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Advice = this.Try_Advice_Entry;
-                    // Try_Started_Entry is written back as it stands, with no ToUniversalTime
-                    // call, unlike in Try_Add.
-                    this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Started_DateTime = this.Try_Started_Entry;
+                    // Stored in UTC, as in Try_Add.
+                    this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Started_DateTime = this.Try_Started_Entry.ToUniversalTime();
 
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Calculate_1_Week_Amount = Try_List_Dictionary["Week_1_Amount"];
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Calculate_1_Week_Lifetime = Try_List_Dictionary["Week_1_Lifetime"];
@@ -897,11 +896,14 @@ namespace GALLAVAN.ic_pagemodel
 
                     CoreDB.Update(this.Try_List_Row_Data.Table_Try_To_Edit_Data);
 
-                    // Same rule as in Try_Add, keyed on the edited row's Try_ID. The person may
-                    // have been changed in the form, so the other Active attempts that get
-                    // canceled belong to the newly selected person. The edited row's own
-                    // Try_Status is not touched here.
-                    CoreDB.Execute("update try_list set Try_Status=? where Try_Status=? and Person_ID=? and Try_ID!=?", "Canceled", "Active", this.Person_List_Selected.Person_ID, this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_ID);
+                    // Same rule as in Try_Add, keyed on the edited row's Try_ID, and only when the
+                    // edited row is Active. The person may have been changed in the form, so the
+                    // other Active attempts that get canceled belong to the newly selected person.
+                    // The edited row's own Try_Status is not touched here.
+                    if (this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Status == "Active")
+                    {
+                        CoreDB.Execute("update try_list set Try_Status=? where Try_Status=? and Person_ID=? and Try_ID!=?", "Canceled", "Active", this.Person_List_Selected.Person_ID, this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_ID);
+                    }
                     DependencyService.Get<IList_Data_Manager>().Content_Updated(new List<string> { "try_list" });
 
                     this.Try_Add_New_Button_Visible = true;
