@@ -7,9 +7,9 @@ using Xamarin.Forms.Xaml.Internals;
 
 namespace GALLAVAN.ic_page {
     public partial class pageDiary : ContentPage {
-        object LoadDiaryEntryTemplate () => new n { root = this, parentValues = new object[] { this } }.LoadDataTemplate ();
+        object LoadDiaryEntryTemplate () => new DiaryEntryTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate ();
 
-        private sealed partial class n {
+        private sealed partial class DiaryEntryTemplate {
             internal pageDiary root;
             internal object[] parentValues;
             internal object LoadDataTemplate () {

@@ -197,7 +197,7 @@ namespace GALLAVAN.ic_page
             var contentView = new ContentView { Content = contentScroll };
 
             var personTemplate = new DataTemplate();
-            var personTemplateLoader = new y
+            var personTemplateLoader = new PersonTemplate
             {
                 parentValues = new object[] { personTemplate, personListLayout, listStack, listFrame, mainStack, contentScroll, contentView, this },
                 root = this

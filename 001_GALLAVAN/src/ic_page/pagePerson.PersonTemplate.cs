@@ -2,10 +2,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GALLAVAN.ic_page {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("ic_page\\pagePerson.xaml")]
     public partial class pagePerson : global::Xamarin.Forms.ContentPage {
 
-        private sealed partial class y {
+        private sealed partial class PersonTemplate {
             internal pagePerson root;
             internal object[] parentValues;
             /// <summary>
