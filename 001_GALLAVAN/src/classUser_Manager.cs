@@ -310,8 +310,7 @@ namespace GALLAVAN
                         {
                             // Changed tables are passed on in one call so lists showing these
                             // tables can reload.
-                            IList_Data_Manager CoreList_Data_Manager = DependencyService.Get<IList_Data_Manager>();
-                            CoreList_Data_Manager.Content_Updated(Sync_Tables);
+                            DependencyService.Get<IList_Data_Manager>().Content_Updated(Sync_Tables);
 
                             // True means local data changed. If nothing was applied, the method
                             // falls through to false.

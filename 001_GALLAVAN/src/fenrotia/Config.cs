@@ -67,38 +67,38 @@ namespace GALLAVAN.fenrotia
 
                 // Cache
                 CoreConfig.Cache_Version_Now = 2; //If new Default Values become added, we increase this and every App will load and resave the Cache again
-                // The casts fix each boxed value's type, e.g. Try_ID_Selected is an int 0.
+                // Each value is boxed with its own type, e.g. Try_ID_Selected is an int 0.
                 // Language_Selected is read from the current culture once, when this runs, as a
                 // two-letter code such as "en".
                 CoreConfig.App_Cache_Default = new Dictionary<string, object>
                 {
                     //Ads allowed display
-                    { "Ads_Allowed_Show", (bool)true },
+                    { "Ads_Allowed_Show", true },
                     //User reached First Setup and will not be redirect again to it
-                    {"First_Setup_Finish", (bool)false },
+                    {"First_Setup_Finish", false },
                     //Notifications enabled / Disabled
-                    {"Notification_Show_General", (bool)true },
-                    {"Mobile_Device_ID", (int)0 },
-                    {"Mobile_Device_Language", (string)"EN" },
+                    {"Notification_Show_General", true },
+                    {"Mobile_Device_ID", 0 },
+                    {"Mobile_Device_Language", "EN" },
                     //Commercial or not add Cookies, targeting, analytics
-                    {"Mobile_Device_Allowed_Commercial", (bool)true },
+                    {"Mobile_Device_Allowed_Commercial", true },
                     //Notification Silence mode
-                    {"Notification_Silence", (bool)false },
+                    {"Notification_Silence", false },
                     //Notification Vibrate mode
-                    {"Notification_Vibrate", (bool)true },
-                    {"Notification_LED", (bool)true },
+                    {"Notification_Vibrate", true },
+                    {"Notification_LED", true },
                     //Which Language should we use for a fallback while we are offline or server was unauthorized
-                    {"Language_Selected", (string)CultureInfo.CurrentCulture.TwoLetterISOLanguageName },
-                    {"StatsSelectedField", (string)"UserBMI" },
-                    {"Try_ID_Selected", (int)0 },
+                    {"Language_Selected", CultureInfo.CurrentCulture.TwoLetterISOLanguageName },
+                    {"StatsSelectedField", "UserBMI" },
+                    {"Try_ID_Selected", 0 },
                     //Push Notifications
-                    { "Notification_Motivation", (bool)true },
-                    { "Notification_Interval_Motivation", (string)"1D" },
-                    { "Notification_Hour_Motivation", (string)"10:00" },
-                    { "Notification_Motivation_Last_Sync_DateTime", (DateTime)DateTime.MinValue },
-                    { "Notification_Progress", (bool)false },
-                    { "Notification_Hour_Progress", (string)"10:00" },
-                    { "Notification_Progress_Last_Sync_DateTime", (DateTime)DateTime.MinValue }
+                    { "Notification_Motivation", true },
+                    { "Notification_Interval_Motivation", "1D" },
+                    { "Notification_Hour_Motivation", "10:00" },
+                    { "Notification_Motivation_Last_Sync_DateTime", DateTime.MinValue },
+                    { "Notification_Progress", false },
+                    { "Notification_Hour_Progress", "10:00" },
+                    { "Notification_Progress_Last_Sync_DateTime", DateTime.MinValue }
                 };
                 // GetExecutingAssembly returns the assembly holding this class, and the resource
                 // base name must match the path of AppResources inside it. Lazy delays building

@@ -67,22 +67,16 @@ namespace GALLAVAN.ic_class
             string Return_Value = "";
 
             string Format_Year = "Y";
-            _ = Translator.Instance["Year"].Length;
             string Format_Month = "M";
-            _ = Translator.Instance["Month"].Length;
             string Format_Day = "d";
-            _ = Translator.Instance["Day"].Length;
             string Format_Hour = "h";
-            _ = Translator.Instance["Hour"].Length;
             string Format_Minute = "m";
-            _ = Translator.Instance["Minute"].Length;
             string Format_Secounds = "s";
-            _ = Translator.Instance["Minute"].Length;
 
             // Each unit is subtracted even after the block limit is reached, so smaller units
             // never absorb it. Example: 4380000 s gives "1M 20d 16h ", and the remaining 40m is
             // dropped as a fourth block.
-            double Year = Math.Floor(double.Parse((Seconds_Difference / total_Seconds_Year).ToString()));
+            double Year = Math.Floor(Seconds_Difference / total_Seconds_Year);
             if (Year > 0)
             {
                 Seconds_Difference = Seconds_Difference - Year * total_Seconds_Year;
@@ -93,7 +87,7 @@ namespace GALLAVAN.ic_class
                 }
             }
 
-            double Month = Math.Floor(double.Parse((Seconds_Difference / Seconds_Month).ToString()));
+            double Month = Math.Floor(Seconds_Difference / Seconds_Month);
             if (Month > 0)
             {
                 Seconds_Difference = Seconds_Difference - Month * Seconds_Month;
@@ -104,7 +98,7 @@ namespace GALLAVAN.ic_class
                 }
             }
 
-            double Day = Math.Floor(double.Parse((Seconds_Difference / Seconds_Day).ToString()));
+            double Day = Math.Floor(Seconds_Difference / Seconds_Day);
             if (Day > 0)
             {
                 Seconds_Difference = Seconds_Difference - Day * Seconds_Day;
@@ -115,7 +109,7 @@ namespace GALLAVAN.ic_class
                 }
             }
 
-            double Hour = Math.Floor(double.Parse((Seconds_Difference / Seconds_Hour).ToString()));
+            double Hour = Math.Floor(Seconds_Difference / Seconds_Hour);
             if (Hour > 0)
             {
                 Seconds_Difference = Seconds_Difference - Hour * Seconds_Hour;
@@ -126,7 +120,7 @@ namespace GALLAVAN.ic_class
                 }
             }
 
-            double Minute = Math.Floor(double.Parse((Seconds_Difference / Seconds_Minute).ToString()));
+            double Minute = Math.Floor(Seconds_Difference / Seconds_Minute);
             if (Minute > 0)
             {
                 Seconds_Difference = Seconds_Difference - Minute * Seconds_Minute;
@@ -137,7 +131,7 @@ namespace GALLAVAN.ic_class
                 }
             }
 
-            double Second = Math.Floor(double.Parse(Seconds_Difference.ToString()));
+            double Second = Math.Floor(Seconds_Difference);
             if (Second > 0)
             {
                 if (Return_Block_Count < Return_Block_Max)

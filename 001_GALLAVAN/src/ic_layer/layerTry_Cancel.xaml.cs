@@ -39,11 +39,11 @@ namespace GALLAVAN.ic_layer
 
         async void ButtonWithBusyIndicator_Clicked(System.Object sender, System.EventArgs e)
         {
-            // A sender that is not a ButtonWithBusyIndicator makes tis null and the log line
+            // A sender that is not a ButtonWithBusyIndicator makes button null and the log line
             // throws.
-            ButtonWithBusyIndicator tis = sender as ButtonWithBusyIndicator;
+            ButtonWithBusyIndicator button = sender as ButtonWithBusyIndicator;
 
-            CoreLog.debug("layerTry_Cancel ButtonWithBusyIndicator_Clicked start " + tis.Id.ToString(), false);
+            CoreLog.debug("layerTry_Cancel ButtonWithBusyIndicator_Clicked start " + button.Id.ToString(), false);
 
             // Only the confirm button named Try_Cancel cancels the attempt; any other sender skips
             // the cancel and just closes the overlay.
@@ -55,7 +55,7 @@ namespace GALLAVAN.ic_layer
             // Closing runs after the cancel call either way, so the overlay goes away on both
             // buttons; Try_Cancel is not awaited, so close does not wait for it.
             CoreViewmodel.CoreLayerNavigation_Instance.Close(this);
-            CoreLog.debug("layerTry_Cancel ButtonWithBusyIndicator_Clicked end " + tis.Id.ToString(), false);
+            CoreLog.debug("layerTry_Cancel ButtonWithBusyIndicator_Clicked end " + button.Id.ToString(), false);
         }
 
     }

@@ -49,8 +49,7 @@ namespace GALLAVAN.ic_page
                         Ads_Interface.VerticalOptions = LayoutOptions.StartAndExpand;
                         Ads_Interface.HeightRequest = 75;
                         Ads_Interface.BackgroundColor = Color.Transparent;
-                        View V1 = (View)Ads_Interface;
-                        AdBannerLayout.Children.Add(V1);
+                        AdBannerLayout.Children.Add(Ads_Interface);
                         CoreWSM.debug.CorePerformance.Track("pageMain Ads Banner Background", false);
                     });
                 }

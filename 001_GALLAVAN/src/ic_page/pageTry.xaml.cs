@@ -36,12 +36,9 @@ namespace GALLAVAN.ic_page
       {
         // The cast assumes the tap handler is attached to a StackLayout row; any other sender
         // throws and is reported.
-        var row_sender = (StackLayout)sender;
-        var row_objbinding = row_sender.BindingContext;
-
         // Rows whose binding context is not a viewmodelTry_List_Row are ignored, so a tap on an
         // unexpected row does nothing.
-        if (!(row_objbinding is viewmodelTry_List_Row viewmodelTry_List_Row_Data))
+        if (!(((StackLayout)sender).BindingContext is viewmodelTry_List_Row viewmodelTry_List_Row_Data))
           return;
 
         if (viewmodelTry_List_Row_Data.Try_Status == "Active")

@@ -374,10 +374,9 @@ namespace GALLAVAN.ic_pagemodel
 
                 if (G_Err != "")
                 {
-                    string G_Err_T = G_Err;
                     // Every message is added with a leading "\n", so Substring(1) drops only the
                     // first newline. For example, "\nA\nB" becomes "A\nB".
-                    CoreAlert.Dialog(G_Err_T.Substring(1, G_Err_T.Length - 1));
+                    CoreAlert.Dialog(G_Err.Substring(1, G_Err.Length - 1));
                 }
 
             }
@@ -455,7 +454,7 @@ namespace GALLAVAN.ic_pagemodel
 
                 // The stored value is comma-joined, so splitting gives the key list back. An empty
                 // stored string gives a list with one empty entry.
-                Diary_Feeling_Selected = Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_Feelings.Split(",").ToList(); ;
+                Diary_Feeling_Selected = Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_Feelings.Split(",").ToList();
                 foreach (viewmodelKV_Color viewmodelKV_Color in Diary_Possible_Feeling)
                 {
                     viewmodelKV_Color.Unselect();
@@ -466,7 +465,7 @@ namespace GALLAVAN.ic_pagemodel
                     }
                 }
 
-                Diary_Doing_Selected = Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_What_Are_Y_Doing.Split(",").ToList(); ;
+                Diary_Doing_Selected = Diary_List_Row_Data.Table_Diary_To_Edit_Data.Diary_What_Are_Y_Doing.Split(",").ToList();
                 foreach (viewmodelKV_Color viewmodelKV_Color in Diary_Possible_Doing)
                 {
                     viewmodelKV_Color.Unselect();
@@ -577,8 +576,7 @@ namespace GALLAVAN.ic_pagemodel
                 }
                 else
                 {
-                    string G_Err_T = G_Err;
-                    CoreAlert.Dialog(G_Err_T.Substring(1, G_Err_T.Length - 1));
+                    CoreAlert.Dialog(G_Err.Substring(1, G_Err.Length - 1));
                 }
 
             }
@@ -664,8 +662,7 @@ namespace GALLAVAN.ic_pagemodel
                 }
                 else
                 {
-                    string G_Err_T = G_Err;
-                    CoreAlert.Dialog(G_Err_T.Substring(1, G_Err_T.Length - 1));
+                    CoreAlert.Dialog(G_Err.Substring(1, G_Err.Length - 1));
                 }
 
             }

@@ -155,8 +155,7 @@ namespace GALLAVAN.ic_pagemodel {
                   if (t.IsFaulted) {
                     Frame_Visible = true;
                     CoreLog.debug("Pagemodel_Image_Change Picture_Make_Own_Image_Command IsFaulted", false);
-                    var exception = t.Exception;
-                    CoreExceptionHandler.SentryException(exception, true);
+                    CoreExceptionHandler.SentryException(t.Exception, true);
                   } else {
                     if (t.IsCanceled) {
                       Frame_Visible = true;
@@ -260,8 +259,7 @@ namespace GALLAVAN.ic_pagemodel {
                   if (t.IsFaulted) {
                     Frame_Visible = true;
                     CoreLog.debug("Pagemodel_Image_Change Picture_Select_Own_Image_Command IsFaulted", false);
-                    var exception = t.Exception;
-                    CoreExceptionHandler.SentryException(exception, true);
+                    CoreExceptionHandler.SentryException(t.Exception, true);
                   }
                   else {
                     if (t.IsCanceled) {

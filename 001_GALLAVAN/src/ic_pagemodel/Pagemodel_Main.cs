@@ -532,12 +532,12 @@ namespace GALLAVAN.ic_pagemodel {
 
                     if (Try_Now.Try_Status == "Active") {
                         // Cigarettes per minute: 20 a day gives 20 / 1440 ≈ 0.01389.
-                        double MinutenUnterRauch = Try_Now.Try_Cigarettes_Used_Per_Day / 1440d;
+                        double Cigarettes_Per_Minute = Try_Now.Try_Cigarettes_Used_Per_Day / 1440d;
 
                         // Seconds of life regained per second smoke-free. This is cigarettes per
                         // second (per minute / 60) times 600 seconds, which is 10 minutes per
                         // cigarette. For 20 a day: 0.01389 / 60 * 600 ≈ 0.1389.
-                        double lifetime = MinutenUnterRauch / 60 * 600;
+                        double lifetime = Cigarettes_Per_Minute / 60 * 600;
 
                         // In UTC, as Try_Started_DateTime is stored.
                         DateTime now = CoreClock.DateTimeNow(CoreClockFormat.FormatUniversal);
@@ -547,7 +547,7 @@ namespace GALLAVAN.ic_pagemodel {
                         double Time_Diff_Days = CoreClock.getTotalDaysDiffs(Try_Now.Try_Started_DateTime, now);
                         int Time_Diff_Months = CoreClock.getMonthsDiffs(Try_Now.Try_Started_DateTime, now);
 
-                        string d_str_diff = "";
+                        string win_Streak_Text = "";
 
                         // Under one month the target is picked by elapsed days. The branches above
                         // 21, 14 and 7 days are tested before the short ones, so the "<= 7" branch
@@ -556,23 +556,23 @@ namespace GALLAVAN.ic_pagemodel {
 
                             if (Time_Diff_Days > 21) {
                                 win_Streak_Next = win_Streak_Next.AddMonths(1);
-                                d_str_diff = "1 " + Translator.Instance["Month"];
+                                win_Streak_Text = "1 " + Translator.Instance["Month"];
                             } else if (Time_Diff_Days > 14) {
-                                win_Streak_Next = win_Streak_Next.AddDays(Convert.ToDouble(21));
-                                d_str_diff = "3 " + Translator.Instance["Weeks"];
+                                win_Streak_Next = win_Streak_Next.AddDays(21);
+                                win_Streak_Text = "3 " + Translator.Instance["Weeks"];
                             } else if (Time_Diff_Days > 7) {
-                                win_Streak_Next = win_Streak_Next.AddDays(Convert.ToDouble(14));
-                                d_str_diff = "2 " + Translator.Instance["Weeks"];
+                                win_Streak_Next = win_Streak_Next.AddDays(14);
+                                win_Streak_Text = "2 " + Translator.Instance["Weeks"];
                             } else if (Time_Diff_Days <= 1) {
-                                win_Streak_Next = win_Streak_Next.AddDays(Convert.ToDouble(1));
-                                d_str_diff = "1 " + Translator.Instance["Day"];
+                                win_Streak_Next = win_Streak_Next.AddDays(1);
+                                win_Streak_Text = "1 " + Translator.Instance["Day"];
                             } else if (Time_Diff_Days <= 7) {
                                 // Between 1 and 7 days the target is one day past the elapsed
                                 // time, fractions included. At 3.2 days the target is 4.2 days
                                 // after the start, the label reads "4 Days", and the bar shows
                                 // about 0.7619.
-                                win_Streak_Next = win_Streak_Next.AddDays(Convert.ToDouble(Time_Diff_Days + 1));
-                                d_str_diff = Math.Round(Time_Diff_Days + 1) + " " + Translator.Instance["Days"];
+                                win_Streak_Next = win_Streak_Next.AddDays(Time_Diff_Days + 1);
+                                win_Streak_Text = Math.Round(Time_Diff_Days + 1) + " " + Translator.Instance["Days"];
                             }
 
                         } else {
@@ -580,16 +580,16 @@ namespace GALLAVAN.ic_pagemodel {
                             // From twelve months on, the target is five years after the start.
                             if (Time_Diff_Months >= 12) {
                                 win_Streak_Next = win_Streak_Next.AddYears(5);
-                                d_str_diff = "5 " + Translator.Instance["Years"];
+                                win_Streak_Text = "5 " + Translator.Instance["Years"];
                             } else if (Time_Diff_Months >= 6) {
                                 win_Streak_Next = win_Streak_Next.AddMonths(12);
-                                d_str_diff = "1 " + Translator.Instance["Year"];
+                                win_Streak_Text = "1 " + Translator.Instance["Year"];
                             } else if (Time_Diff_Months >= 3) {
                                 win_Streak_Next = win_Streak_Next.AddMonths(6);
-                                d_str_diff = "6 " + Translator.Instance["Months"];
+                                win_Streak_Text = "6 " + Translator.Instance["Months"];
                             } else if (Time_Diff_Months >= 1) {
                                 win_Streak_Next = win_Streak_Next.AddMonths(3);
-                                d_str_diff = "3 " + Translator.Instance["Months"];
+                                win_Streak_Text = "3 " + Translator.Instance["Months"];
                             }
 
                         }
@@ -599,7 +599,7 @@ namespace GALLAVAN.ic_pagemodel {
                         // the current milestone.
                         TimeSpan win_Streak_Time = Try_Now.Try_Started_DateTime.Subtract(win_Streak_Next) * -1;
 
-                        Try_Win_Bar_Text = d_str_diff;
+                        Try_Win_Bar_Text = win_Streak_Text;
 
                         // The fraction is truncated, not rounded, to four decimals: 0.761904
                         // becomes 0.7619.
@@ -608,20 +608,20 @@ namespace GALLAVAN.ic_pagemodel {
                         #region update StatusBar Bottom
 
                         // smokefree since
-                        Try_Win_Smoke_Free_Since = BackCalculator.Range_Difference(double.Parse(Math.Round(online_time.TotalSeconds).ToString()), 10);
+                        Try_Win_Smoke_Free_Since = BackCalculator.Range_Difference(Math.Round(online_time.TotalSeconds), 10);
 
                         // Money saved is the number of cigarettes not smoked so far times the
                         // price per cigarette, rounded to cents. At 20 a day and 0.40 per
                         // cigarette, one day (1440 minutes) gives 8.00.
-                        Try_Win_Money = Math.Round(MinutenUnterRauch * online_time.TotalMinutes * Try_Now.Try_Calculate_Price_Per_Cigarette, 2).ToString("N2") + " " + Try_Now.Try_Price_Per_Box_Currency;
+                        Try_Win_Money = Math.Round(Cigarettes_Per_Minute * online_time.TotalMinutes * Try_Now.Try_Calculate_Price_Per_Cigarette, 2).ToString("N2") + " " + Try_Now.Try_Price_Per_Box_Currency;
 
                         // Regained life time in seconds. At 20 a day, one smoke-free day (86400 s)
                         // gives about 12000 s, which is 200 minutes.
-                        Try_Win_Lifetime = BackCalculator.Range_Difference(double.Parse(Math.Round(lifetime * online_time.TotalSeconds).ToString()), 10);
+                        Try_Win_Lifetime = BackCalculator.Range_Difference(Math.Round(lifetime * online_time.TotalSeconds), 10);
 
                         // Same per-minute rate as the money value, with one decimal: one day at 20
                         // a day gives 20.0.
-                        Try_Win_Not_Smoked_Cigarettes = Math.Round(MinutenUnterRauch * online_time.TotalMinutes, 1).ToString("N1");
+                        Try_Win_Not_Smoked_Cigarettes = Math.Round(Cigarettes_Per_Minute * online_time.TotalMinutes, 1).ToString("N1");
 
                         #endregion
 

@@ -755,7 +755,7 @@ namespace GALLAVAN.ic_pagemodel
                     Table_Try_List_Temp.Try_Price_Per_Box = this.Try_Price_Per_Box_Entry_Double;
                     // Try_Cigarettes_In_Box_Entry was checked above to be neither blank nor "0".
                     // For example, 6.00 over 24 gives 0.25 per cigarette.
-                    Table_Try_List_Temp.Try_Calculate_Price_Per_Cigarette = (Double)this.Try_Price_Per_Box_Entry_Double / (Double)this.Try_Cigarettes_In_Box_Entry_Int;
+                    Table_Try_List_Temp.Try_Calculate_Price_Per_Cigarette = this.Try_Price_Per_Box_Entry_Double / this.Try_Cigarettes_In_Box_Entry_Int;
                     Table_Try_List_Temp.Try_Price_Per_Box_Currency = this.Try_Price_Per_Box_Currency_Entry;
                     Table_Try_List_Temp.Try_Years_Smoked = this.Try_Years_Smoked_Entry_Int;
                     Table_Try_List_Temp.Try_Advice = this.Try_Advice_Entry;
@@ -861,7 +861,7 @@ namespace GALLAVAN.ic_pagemodel
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Cigarettes_Used_Per_Day = this.Try_Cigarettes_Used_Per_Day_Entry_Int;
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Cigarettes_In_Box = this.Try_Cigarettes_In_Box_Entry_Int;
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Price_Per_Box = this.Try_Price_Per_Box_Entry_Double;
-                    this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Calculate_Price_Per_Cigarette = (Double)this.Try_Price_Per_Box_Entry_Double / (Double)this.Try_Cigarettes_In_Box_Entry_Int;
+                    this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Calculate_Price_Per_Cigarette = this.Try_Price_Per_Box_Entry_Double / this.Try_Cigarettes_In_Box_Entry_Int;
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Price_Per_Box_Currency = this.Try_Price_Per_Box_Currency_Entry;
 
                     this.Try_List_Row_Data.Table_Try_To_Edit_Data.Try_Years_Smoked = this.Try_Years_Smoked_Entry_Int;
