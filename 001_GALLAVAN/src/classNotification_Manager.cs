@@ -81,16 +81,16 @@ namespace GALLAVAN
                 // already sent stay scheduled.
                 try
                 {
-                    double Add_Random_Difference_Seconds;
+                    double Add_Hour_Seconds;
                     // The stored hour gets ":00" appended before parsing, so "09:30" becomes
                     // 09:30:00. A value that TimeSpan.Parse rejects throws and ends up in the
                     // catch below.
-                    TimeSpan Add_Random_Difference_TimeSpan = TimeSpan.Parse(CoreRun.Get<string>("Notification_Hour_" + Notification_Type_In) + ":00");
+                    TimeSpan Add_Hour_TimeSpan = TimeSpan.Parse(CoreRun.Get<string>("Notification_Hour_" + Notification_Type_In) + ":00");
                     // This is the time of day as a number of seconds. For example, 09:30:00 gives
                     // 9*3600 + 30*60 = 34200.
-                    Add_Random_Difference_Seconds = Math.Round(Add_Random_Difference_TimeSpan.TotalSeconds, 0);
+                    Add_Hour_Seconds = Math.Round(Add_Hour_TimeSpan.TotalSeconds, 0);
 
-                    if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification add seconds " + Add_Random_Difference_Seconds.ToString(), false); }
+                    if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification add seconds " + Add_Hour_Seconds.ToString(), false); }
 
                     if ((Notification_Type_In == "Motivation") && (CoreRun.Get<bool>("Notification_Motivation")))
                     {
@@ -109,7 +109,7 @@ namespace GALLAVAN
 
                             // The offset is added to the date, so 34200 seconds on a midnight date
                             // gives 09:30 on that same day.
-                            DateTime check = Each_DateTime.AddSeconds(Add_Random_Difference_Seconds);
+                            DateTime check = Each_DateTime.AddSeconds(Add_Hour_Seconds);
                             if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Motivation notification in " + check.ToString(), false); }
 
                             // Times at or before now are skipped. A resync late in the day
@@ -154,7 +154,7 @@ namespace GALLAVAN
                             if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress to notification list " + Each_DateTime.ToString(), false); }
 
                             // The offset comes from Notification_Hour_Progress.
-                            DateTime check = Each_DateTime.AddSeconds(Add_Random_Difference_Seconds);
+                            DateTime check = Each_DateTime.AddSeconds(Add_Hour_Seconds);
                             if (CoreDebug.Level >= DebugLevel.DEBUG) { CoreLog.debug("SyncNotification Resync add Progress notification in " + check.ToString(), false); }
 
                             // Only future times are scheduled. Past slots are logged and dropped.

@@ -157,7 +157,7 @@ namespace GALLAVAN.ic_pagemodel
 
             CoreWSM.debug.CoreLog.debugJSON("Pagemodel_Diary_Calendar Refresh_Diary_List got", Diary_List_OC_For_Date_Prepare,false);
 
-            Calendar_Date_Marker_List Mark_Days_Dictonary_Temp = new Calendar_Date_Marker_List();
+            Calendar_Date_Marker_List Calendar_Date_Marker_List_Temp = new Calendar_Date_Marker_List();
 
             
 
@@ -177,7 +177,7 @@ namespace GALLAVAN.ic_pagemodel
                 // The colour comes from an application resource named "Desire" followed by the
                 // desire value, for example "Desire3". A value with no matching key throws here.
                 // The time part is dropped, so the marker is placed on the whole day.
-                Mark_Days_Dictonary_Temp.Add(new Calendar_Date_Marker_Item() { BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["Desire" + Diary_Row.Diary_Desire.ToString()], Date = new DateTime(Diary_Row.Diary_Insert_DateTime.Year, Diary_Row.Diary_Insert_DateTime.Month, Diary_Row.Diary_Insert_DateTime.Day), Icon = Icon_Prepare });
+                Calendar_Date_Marker_List_Temp.Add(new Calendar_Date_Marker_Item() { BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["Desire" + Diary_Row.Diary_Desire.ToString()], Date = new DateTime(Diary_Row.Diary_Insert_DateTime.Year, Diary_Row.Diary_Insert_DateTime.Month, Diary_Row.Diary_Insert_DateTime.Day), Icon = Icon_Prepare });
  
                 }
 
@@ -191,7 +191,7 @@ namespace GALLAVAN.ic_pagemodel
                 Diary_List_OC_For_Date = Diary_List_OC_For_Date_Prepare;
                 // A new marker list is assigned rather than the existing one being modified, so
                 // SetPropertyField sees a different reference and raises the change.
-                Calendar_Date_Marker_List_Prepare = Mark_Days_Dictonary_Temp;
+                Calendar_Date_Marker_List_Prepare = Calendar_Date_Marker_List_Temp;
 
                 if (Diary_List_OC_For_Date.Count == 0)
                 {

@@ -288,9 +288,9 @@ namespace GALLAVAN.ic_pagemodel
         {
           // Same clamping rule as the counts, but parsed as double so decimal prices are accepted;
           // parsing follows the current culture.
-          if (Double.TryParse(value, out double valueInt))
+          if (Double.TryParse(value, out double valueDouble))
           {
-              if(valueInt < 0)
+              if(valueDouble < 0)
                   value = "0";
           }
             

@@ -118,10 +118,10 @@ namespace GALLAVAN.ic_viewmodel
             this.Diary_Desire_Color = (Color)Application.Current.Resources["Desire"+ this.Diary_Desire];
             // Star width of the filled part: (desire + 1) * 2 / 10, e.g. desire 2 gives 0.6 and
             // the rest column 0.4; desire 4 gives 1.0 and an empty rest.
-            double diary_percent_placeholder = (Table_Diary_Data_In.Diary_Desire + 1d) * 2d / 10d;
+            double diary_Desire_Fraction = (Table_Diary_Data_In.Diary_Desire + 1d) * 2d / 10d;
             this.Diary_Desire_Column = new ColumnDefinitionCollection() {
-                new ColumnDefinition() { Width = new GridLength(diary_percent_placeholder, GridUnitType.Star) },
-                new ColumnDefinition() { Width = new GridLength(1 - diary_percent_placeholder, GridUnitType.Star) }
+                new ColumnDefinition() { Width = new GridLength(diary_Desire_Fraction, GridUnitType.Star) },
+                new ColumnDefinition() { Width = new GridLength(1 - diary_Desire_Fraction, GridUnitType.Star) }
             };
             this.Diary_Did_Smoke = Table_Diary_Data_In.Diary_Did_Smoke;
             if (this.Diary_Did_Smoke == 1)
@@ -138,46 +138,46 @@ namespace GALLAVAN.ic_viewmodel
             // Stored as a comma-joined list of keys; the split keeps empty pieces, which match no
             // key below.
             this.Diary_Feelings_List = Table_Diary_Data_In.Diary_Feelings.Split(new string[] { "," }, StringSplitOptions.None).ToList<string>();
-            string vm_placeholder_1 = "";
+            string diary_Feelings_Text = "";
             // Text follows the order of Possible_Feeling, not the stored order, and stored keys
             // that are not listed there are dropped.
             foreach (CoreWSM.viewmodel.viewmodelKV_Color e in ConfigProject.Possible_Feeling) {
                 if (this.Diary_Feelings_List.Contains(e.Key)) {
-                    vm_placeholder_1 += e.Value + ", ";
+                    diary_Feelings_Text += e.Value + ", ";
                 }
             }
-            if (vm_placeholder_1.Length > 0)
+            if (diary_Feelings_Text.Length > 0)
             {
                 // Cuts the trailing ", "; if nothing matched the text stays null.
-                this.Diary_Feelings_Text = vm_placeholder_1.Substring(0, vm_placeholder_1.Length - 2);
+                this.Diary_Feelings_Text = diary_Feelings_Text.Substring(0, diary_Feelings_Text.Length - 2);
             }
             // Same split and join rules as the feelings, against Possible_Doing.
             this.Diary_What_Are_Y_Doing_List = Table_Diary_Data_In.Diary_What_Are_Y_Doing.Split(new string[] { "," }, StringSplitOptions.None).ToList<string>();
-            string vm_placeholder_2 = "";
+            string diary_What_Are_Y_Doing_Text = "";
             foreach (CoreWSM.viewmodel.viewmodelKV_Color e in ConfigProject.Possible_Doing)
             {
                 if (this.Diary_What_Are_Y_Doing_List.Contains(e.Key))
                 {
-                    vm_placeholder_2 += e.Value + ", ";
+                    diary_What_Are_Y_Doing_Text += e.Value + ", ";
                 }
             }
-            if(vm_placeholder_2.Length > 0)
+            if(diary_What_Are_Y_Doing_Text.Length > 0)
             {
-                this.Diary_What_Are_Y_Doing_Text = vm_placeholder_2.Substring(0, vm_placeholder_2.Length -2);
+                this.Diary_What_Are_Y_Doing_Text = diary_What_Are_Y_Doing_Text.Substring(0, diary_What_Are_Y_Doing_Text.Length -2);
             }
             // Same split and join rules as the feelings, against Possible_Whom.
             this.Diary_With_Whom_Are_Y_List = Table_Diary_Data_In.Diary_With_Whom_Are_Y.Split(new string[] { "," }, StringSplitOptions.None).ToList<string>();  
-            string vm_placeholder_3 = "";
+            string diary_With_Whom_Are_Y_Text = "";
             foreach (CoreWSM.viewmodel.viewmodelKV_Color e in ConfigProject.Possible_Whom)
             {
                 if (this.Diary_With_Whom_Are_Y_List.Contains(e.Key))
                 {
-                    vm_placeholder_3 += e.Value + ", ";
+                    diary_With_Whom_Are_Y_Text += e.Value + ", ";
                 }
             }
-            if (vm_placeholder_3.Length > 0)
+            if (diary_With_Whom_Are_Y_Text.Length > 0)
             {
-                this.Diary_With_Whom_Are_Y_Text = vm_placeholder_3.Substring(0, vm_placeholder_3.Length - 2);
+                this.Diary_With_Whom_Are_Y_Text = diary_With_Whom_Are_Y_Text.Substring(0, diary_With_Whom_Are_Y_Text.Length - 2);
             }
             this.Diary_Insert_DateTime = Table_Diary_Data_In.Diary_Insert_DateTime;
             this.Diary_Insert_DateTime_Local = CoreWSM.CoreClock.getDateTimeShort(this.Diary_Insert_DateTime);

@@ -43,7 +43,7 @@ namespace GALLAVAN.ic_viewmodel
         public int Try_ID { get; set; }
         public string Try_Select_Text {
             get {
-                string VM_dummy = "";
+                string status_Suffix = "";
                 // Without a matching person only the start date is shown, and the canceled mark is
                 // left out.
                 if (this.ViewmodelPerson_List_Row_Data == null){
@@ -53,10 +53,10 @@ namespace GALLAVAN.ic_viewmodel
                 // and in the texts below.
                 if (this.Try_Status != "Active")
                 {
-                    VM_dummy += " " + CoreWSM.helper.Translator.Instance["Canceled"];
+                    status_Suffix += " " + CoreWSM.helper.Translator.Instance["Canceled"];
                 }
                
-                return this.ViewmodelPerson_List_Row_Data.Person_Name_Text + " - " + this.Try_Started_DateTime_Text + VM_dummy;
+                return this.ViewmodelPerson_List_Row_Data.Person_Name_Text + " - " + this.Try_Started_DateTime_Text + status_Suffix;
             }
         }
 
