@@ -30,11 +30,11 @@ namespace GALLAVAN.Droid
             // Control is null until the native view exists, so styling is skipped until then.
             if (Control != null)
             {
-                var downArrow = Resources.GetDrawable(Resource.Drawable.clock);
-                downArrow.SetBounds(5, 5, 5, 5);
+                var clockIcon = Resources.GetDrawable(Resource.Drawable.clock);
+                clockIcon.SetBounds(5, 5, 5, 5);
                 // The end slot follows layout direction, so the icon sits on the left in
                 // right-to-left layouts.
-                Control.SetCompoundDrawablesRelativeWithIntrinsicBounds(null, null, downArrow, null);
+                Control.SetCompoundDrawablesRelativeWithIntrinsicBounds(null, null, clockIcon, null);
             }
         }
     }
