@@ -12,6 +12,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Plugin.LocalNotification;
+using Plugin.PushNotification;
 using AndroidX.AppCompat.App;
 using GALLAVAN.fenrotia;
 using CoreWSM.debug;
@@ -83,9 +84,9 @@ namespace GALLAVAN.Droid
                 LoadApplication(new App());
                 CorePerformance.Track("MainActivity OnCreate LoadApplication", false);
 
-                CorePerformance.Track("MainActivity SwitchPushNotificationManager.ProcessIntent", true);
-                SwitchPushNotificationManager.ProcessIntent(this, Intent, true);
-                CorePerformance.Track("MainActivity SwitchPushNotificationManager.ProcessIntent", false);
+                CorePerformance.Track("MainActivity PushNotificationManager.ProcessIntent", true);
+                PushNotificationManager.ProcessIntent(this, Intent, true);
+                CorePerformance.Track("MainActivity PushNotificationManager.ProcessIntent", false);
 
                 LocalNotificationCenter.NotifyNotificationTapped(Intent);
             }
@@ -120,7 +121,7 @@ namespace GALLAVAN.Droid
             try
             {
                 LocalNotificationCenter.NotifyNotificationTapped(intent);
-                SwitchPushNotificationManager.ProcessIntent(this, intent, true);
+                PushNotificationManager.ProcessIntent(this, intent, true);
                 base.OnNewIntent(intent);
             }
             catch (Exception ex)

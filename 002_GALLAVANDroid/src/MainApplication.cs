@@ -5,6 +5,7 @@ using CoreWSM.debug;
 using CoreWSM.interfaces;
 using CoreWSM.push;
 using GALLAVAN.fenrotia;
+using Plugin.PushNotification;
 using System;
 
 namespace GALLAVAN.Droid
@@ -28,16 +29,16 @@ namespace GALLAVAN.Droid
             CorePerformance.Initialize();
             Config.OverwriteMaster(CoreWSM.CoreDevice.Android);
 
-            CorePerformance.Track("MainApplication OnCreate CrossSwitchPushNotification", true);
+            CorePerformance.Track("MainApplication OnCreate CrossPushNotification", true);
             try
             {
                 CorePushStart.Start_Android();
-                CorePerformance.Track("MainApplication OnCreate SwitchPushNotificationManager.Initialize", true);
+                CorePerformance.Track("MainApplication OnCreate PushNotificationManager.Initialize", true);
                 // Initialized before the handlers are attached, which go on the current instance.
-                SwitchPushNotificationManager.Initialize(this, false);
-                CorePerformance.Track("MainApplication OnCreate SwitchPushNotificationManager.Initialize", false);
+                PushNotificationManager.Initialize(this, false);
+                CorePerformance.Track("MainApplication OnCreate PushNotificationManager.Initialize", false);
 
-                CrossSwitchPushNotification.Current.OnTokenRefresh += (s, p) =>
+                CrossPushNotification.Current.OnTokenRefresh += (s, p) =>
                 {
                     // A push event may arrive in a process where no activity has run CoreRun, so
                     // the device setting is applied here before the core is used.
@@ -46,7 +47,7 @@ namespace GALLAVAN.Droid
                     CoreNotification_Center.Notification_Token_CoU(p);
                 };
 
-                CrossSwitchPushNotification.Current.OnNotificationReceived += (s, p) =>
+                CrossPushNotification.Current.OnNotificationReceived += (s, p) =>
                 {
                     if (!CoreRun.Started)
                         Config.OverwriteMaster(CoreWSM.CoreDevice.Android);
@@ -57,7 +58,7 @@ namespace GALLAVAN.Droid
             {
                 CoreExceptionHandler.SentryException(ex, true);
             }
-            CorePerformance.Track("MainApplication OnCreate CrossSwitchPushNotification", false);
+            CorePerformance.Track("MainApplication OnCreate CrossPushNotification", false);
 
             CorePerformance.Track("MainApplication OnCreate", false);
         }

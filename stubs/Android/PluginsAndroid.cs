@@ -1,5 +1,6 @@
 // Stand-ins for the Android-only members of the plug-ins (Xamarin.Essentials, Forms9Patch, AiForms.SettingsView,
-// Plugin.LocalNotification) and of the framework CoreWSM (push, ads start, back button, scanner results).
+// Plugin.LocalNotification, Plugin.PushNotification) and of the framework CoreWSM (push, ads start, back button,
+// scanner results).
 using System;
 using System.Linq;
 using Android.App;
@@ -91,18 +92,10 @@ namespace CoreWSM
         }
     }
 
-    public static class SwitchPushNotificationManager
-    {
-        public static void Initialize(Android.App.Application application, bool resetToken)
-        {
-            // The stand-in push service hands this device its token once.
-            push.CrossSwitchPushNotification.Current.Refresh_Token("device-" + Guid.NewGuid().ToString("N"));
-        }
+}
 
-        /// <summary>Push taps are not part of this device; the intent passes.</summary>
-        public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse) { }
-    }
-
+namespace CoreWSM.push
+{
     public static class CorePushStart
     {
         public static void Start_Android() => CoreLog.debug("CorePushStart Start_Android");
@@ -111,7 +104,7 @@ namespace CoreWSM
     public static class CoreNotification_Received
     {
         /// <summary>A received push payload shows as a local notification.</summary>
-        public static void Received(push.PushNotificationDataEventArgs Payload)
+        public static void Received(Plugin.PushNotification.PushNotificationDataEventArgs Payload)
         {
             Payload.Data.TryGetValue("title", out object title);
             Payload.Data.TryGetValue("body", out object body);
@@ -120,8 +113,20 @@ namespace CoreWSM
     }
 }
 
-namespace CoreWSM.push
+namespace Plugin.PushNotification
 {
+    public static class PushNotificationManager
+    {
+        public static void Initialize(Android.App.Application application, bool resetToken)
+        {
+            // The stand-in push service hands this device its token once.
+            CrossPushNotification.Current.Refresh_Token("device-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>Push taps are not part of this device; the intent passes.</summary>
+        public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse) { }
+    }
+
     public class PushNotificationTokenEventArgs : EventArgs
     {
         public PushNotificationTokenEventArgs(string token) { Token = token; }
@@ -134,9 +139,9 @@ namespace CoreWSM.push
         public System.Collections.Generic.IDictionary<string, object> Data { get; }
     }
 
-    public class CrossSwitchPushNotification
+    public class CrossPushNotification
     {
-        public static CrossSwitchPushNotification Current { get; } = new CrossSwitchPushNotification();
+        public static CrossPushNotification Current { get; } = new CrossPushNotification();
         public event EventHandler<PushNotificationDataEventArgs> OnNotificationReceived;
         EventHandler<PushNotificationTokenEventArgs> Token_Handlers;
         string Token;
