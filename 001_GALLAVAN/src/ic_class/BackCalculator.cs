@@ -1,4 +1,3 @@
-using CoreWSM.helper;
 using System;
 using System.Collections.Generic;
 
